@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace DartFormulaAI
+{
+    /// <summary>
+    /// Links each "WIN First" game, any following "WIN after" games and a closing "WIN Final" game
+    /// into one series, in list order.
+    /// </summary>
+    public class GameSerieChecker
+    {
+        private const string WinFirst = "WIN First";
+        private const string WinAfter = "WIN after";
+        private const string WinFinal = "WIN Final";
+        // Helper method to perform the check on GameRecords
+        public void BCheckGameSerie(List<GameRecord> serie)
+        {
+            if (serie == null)
+            {
+                throw new ArgumentNullException(nameof(serie));
+            }
+
+            // A single game cannot form a series, so lists of 0 or 1 entry are left untouched.
+            if (serie.Count <= 1)
+            {
+                return;
+            }
+
+            // Find all winning sequences
+            var endIndexes = new List<int>();
+            int i = 0;
+            while (i < serie.Count)
+            {
+                // Notes must not be null here; Contains would throw on a null Notes value.
+                if (serie[i].Notes.Contains(WinFirst, StringComparison.OrdinalIgnoreCase))
+                {
+                    // Records the first game's own GameId, not the final game's; the later loop
+                    // writes this same id back.
+                    int startIndex = serie[i].GameId;
+                    int currentIndex = i + 1;
+
+                    // Skip over all WIN After games
+                    while (currentIndex <  serie.Count && serie[currentIndex].Notes.Contains(WinAfter, StringComparison.OrdinalIgnoreCase))
+                    {
+                        currentIndex++;
+                    }
+                    
+                     // Now we should be at the WIN Final
+                    if (currentIndex <  serie.Count && serie[currentIndex].Notes.Contains(WinFinal, StringComparison.OrdinalIgnoreCase))
+                    {
+                        // This is a complete sequence.
+                        endIndexes.Add(startIndex); // Add the GameId of the first game of the sequence
+                        // Move to the game after the winning sequence
+                        currentIndex++;
+                    }
+                    // Update 'i' to the new starting position for the next iteration
+                    i = currentIndex;
+                }
+                else
+                {
+                    i++;
+                }
+            }
+
+            // Sort the list of winning track IDs
+            endIndexes.Sort();
+
+
+            // Now, iterate through the winning sequences and update the corresponding GameRecord
+            foreach (var endIndex in endIndexes)
+            {
+                // Find the GameRecord corresponding to the GameId of the first game in the sequence
+                int playStartIndex = serie.FindIndex(g => g.GameId == endIndex);
+
+                // Both lookups search for the same GameId, so the first game gets its own id as
+                // GameEndID and keeps its own Name.
+                if (playStartIndex != -1)
+                {
+                    // Set the GameEndID of the first game to the stored GameId
+                    serie[playStartIndex].GameEndID = endIndex;
+
+                    int playEndIndex = serie.FindIndex(w => w.GameId == endIndex);
+                    serie[playStartIndex].Name = serie[playEndIndex].Name;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Matching is by substring and ignores case, so "win first round" also starts a series. A
+        /// run of "WIN after" games not closed by "WIN Final" is skipped without any change.
+        /// </summary>
+        public void CheckGameSerie(List<GameRecord> serie)
+        {
+            if (serie == null)
+            {
+                throw new ArgumentNullException(nameof(serie));
+            }
+
+            if (serie.Count == 0)
+            {
+                return;
+            }
+
+            int i = 0;
+            while (i < serie.Count)
+            {
+                // Look for the start of a new play attempt sequence
+                if (serie[i].Notes.Contains(WinFirst, StringComparison.OrdinalIgnoreCase))
+                {
+                    // Position of the first game, kept so it can be updated once the final game is
+                    // found.
+                    int first = i;
+
+                    // Find the end of the sequence
+                    int currentIndex = i + 1;
+
+                    // 1) Skip all WIN After games
+                    while (currentIndex < serie.Count && serie[currentIndex].Notes.Contains(WinAfter, StringComparison.OrdinalIgnoreCase))
+                    {
+                        currentIndex++;
+                    }
+
+                    // 2) Now we should be at the WIN Final
+                    if (currentIndex < serie.Count && serie[currentIndex].Notes.Contains(WinFinal, StringComparison.OrdinalIgnoreCase))
+                    {
+                        // This is a complete sequence.
+
+                        // 3) Update the GameEndID of the FIRST game to point to the LAST game
+                        serie[first].GameEndID = serie[currentIndex].GameId;
+
+                        // 4) Update the Name of the FIRST game to the Name of the LAST game
+                        serie[first].Name = serie[currentIndex].Name;
+                        
+                        // Scanning resumes after the final game, so one game never belongs to two
+                        // series. For example, notes [First, after, Final, First, Final] give two
+                        // series: 0 to 2 and 3 to 4.
+                        currentIndex++; // Move beyond the sequence
+                    }
+
+                    // 5) Update 'i' to the new starting position for the next iteration
+                    i = currentIndex;
+                }
+                else
+                {
+                    i++;
+                }
+            }
+        }
+    }
+}
