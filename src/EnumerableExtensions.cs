@@ -50,7 +50,7 @@ public static class EnumerableExtensions
         return source.Average(selector);
     }
 
-    public static int ComputeTotalScoreFromThrows(IEnumerable<ThrowRecord> throws)
+    public static int ComputeTotalScoreFromThrows(this IEnumerable<ThrowRecord> throws)
     {
         int res = 0;
         foreach (ThrowRecord t in throws)
@@ -58,7 +58,7 @@ public static class EnumerableExtensions
         return res;
     }
 
-    public static int ComputeTotalScoreFromThrow(ThrowRecord th)
+    public static int ComputeTotalScoreFromThrow(this ThrowRecord th)
     {
         int res = 0;
         // Order matters: the special tokens are matched before the first character is read as a
@@ -124,6 +124,15 @@ public static class EnumerableExtensions
 
         int baseScore = value * mult;
         return new ThrowScoreResult(baseScore, baseScore * 3, mult == 2, mult == 3, false, mult, value);
+    }
+
+    /// <summary>
+    /// Lets foreach take a dictionary entry apart as (key, value).
+    /// </summary>
+    public static void Deconstruct<TKey, TValue>(this KeyValuePair<TKey, TValue> pair, out TKey key, out TValue value)
+    {
+        key = pair.Key;
+        value = pair.Value;
     }
 
 }

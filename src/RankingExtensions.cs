@@ -11,7 +11,7 @@ public static class RankingExtensions
     /// <typeparam name="T">Element type; must be orderable.</typeparam>
     /// <param name="obs">Observed values, already ordered increasingly by IE.</param>
     /// <returns>List of ranks aligned to obs.</returns>
-    public static List<int> RankByIncrease<T>(List<T> obs) where T : IComparable<T>
+    public static List<int> RankByIncrease<T>(this List<T> obs) where T : IComparable<T>
     {
         // A null or empty input gives an empty list rather than throwing.
         if (obs == null || obs.Count == 0) return new List<int>();
@@ -45,7 +45,7 @@ public static class RankingExtensions
     /// <param name="selector">worker method / lambda method</param>
     /// <returns>List of ranks aligned to the IE-ordered IS selection.</returns>
     public static List<int> RankByIncrease<T, TKey>(
-    IEnumerable<T> items,
+    this IEnumerable<T> items,
     System.Func<T, TKey> selector) where TKey : System.IComparable<TKey>
     {
         // Projects with the selector and ranks the results in the order of items; the items are

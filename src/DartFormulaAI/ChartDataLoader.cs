@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms.DataVisualization.Charting;
-using static frmScottPlot;
+using static DartFormulaAI.frmScottPlot;
 
 namespace DartFormulaAI
 {

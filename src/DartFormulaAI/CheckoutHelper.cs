@@ -40,11 +40,11 @@ namespace DartFormulaAI
 
         /// <summary>
         /// Returns null when no finish of at most three darts exists, for example for any score
-        /// above 170 (T20, T20, DB).
+        /// above 170 (T20, T20, DB) with double-out. Without double-out any last dart may finish.
         /// </summary>
-        public static List<string> FindCheckout(int score)
+        public static List<string> FindCheckout(int score, bool doubleOut = true)
         {
-            // Try 1..3 darts to finish exactly, last one is double
+            // Try 1..3 darts to finish exactly, last one is double when doubleOut is set
             for (int num_darts = 1; num_darts <= 3; num_darts++)
             {
                 // We'll store a variable-length "segments" array, plus the integer values
@@ -58,7 +58,7 @@ namespace DartFormulaAI
                     // 1 dart: must be a Double == score
                     foreach (var seg in Segments)
                     {
-                        if (seg.Value == score && seg.IsDouble)
+                        if (seg.Value == score && (seg.IsDouble || !doubleOut))
                         {
                             candidateFinishes.Add((new List<Segment> { seg }, new[] { seg.Value }));
                         }
@@ -71,7 +71,7 @@ namespace DartFormulaAI
                     {
                         foreach (var seg2 in Segments)
                         {
-                            if (seg1.Value + seg2.Value == score && seg2.IsDouble)
+                            if (seg1.Value + seg2.Value == score && (seg2.IsDouble || !doubleOut))
                             {
                                 candidateFinishes.Add((new List<Segment> { seg1, seg2 }, new[] { seg1.Value, seg2.Value }));
                             }
@@ -89,7 +89,7 @@ namespace DartFormulaAI
                             // finish is found.
                             foreach (var seg3 in Segments)
                             {
-                                if (seg1.Value + seg2.Value + seg3.Value == score && seg3.IsDouble)
+                                if (seg1.Value + seg2.Value + seg3.Value == score && (seg3.IsDouble || !doubleOut))
                                 {
                                     candidateFinishes.Add((new List<Segment> { seg1, seg2, seg3 },
                                                            new[] { seg1.Value, seg2.Value, seg3.Value }));

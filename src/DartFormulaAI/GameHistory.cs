@@ -4,7 +4,6 @@ using System.IO.Pipes;
 using System.Linq;
 using System.Numerics;
 using System.Text;
-using static System.Formats.Asn1.AsnWriter;
 
 namespace DartFormulaAI
 {

@@ -4,17 +4,13 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
-using System.Reflection.PortableExecutable;
 using System.Security.Policy;
 using System.Text.Json;
 using static DartFormulaAI.GameRepository;
 using System.Windows.Forms;
-using WinForms.DataVisualization.Charting;
 using System.Text;
-using static DartFormulaAI.desktop;
 using System.Numerics;
 using System.Xml.Serialization;
-using static DartFormulaAI.DartLogicCore;
 
 namespace DartFormulaAI
 {
@@ -843,8 +839,8 @@ namespace DartFormulaAI
                         if (reader.Read())
                         {
                             gameInfo.DT = reader.GetUtcDateTime(reader.GetOrdinal("DatePlayedUTC"));
-                            gameInfo.Description = reader.GetString("GameType");
-                            gameInfo.Notes = reader.GetString("Notes");
+                            gameInfo.Description = reader.GetString(reader.GetOrdinal("GameType"));
+                            gameInfo.Notes = reader.GetString(reader.GetOrdinal("Notes"));
                         }
                     }
                 }

@@ -33,7 +33,7 @@ namespace DartFormulaAI
             while (i < serie.Count)
             {
                 // Notes must not be null here; Contains would throw on a null Notes value.
-                if (serie[i].Notes.Contains(WinFirst, StringComparison.OrdinalIgnoreCase))
+                if (serie[i].Notes.IndexOf(WinFirst, StringComparison.OrdinalIgnoreCase) >= 0)
                 {
                     // Records the first game's own GameId, not the final game's; the later loop
                     // writes this same id back.
@@ -41,13 +41,13 @@ namespace DartFormulaAI
                     int currentIndex = i + 1;
 
                     // Skip over all WIN After games
-                    while (currentIndex <  serie.Count && serie[currentIndex].Notes.Contains(WinAfter, StringComparison.OrdinalIgnoreCase))
+                    while (currentIndex <  serie.Count && serie[currentIndex].Notes.IndexOf(WinAfter, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         currentIndex++;
                     }
                     
                      // Now we should be at the WIN Final
-                    if (currentIndex <  serie.Count && serie[currentIndex].Notes.Contains(WinFinal, StringComparison.OrdinalIgnoreCase))
+                    if (currentIndex <  serie.Count && serie[currentIndex].Notes.IndexOf(WinFinal, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         // This is a complete sequence.
                         endIndexes.Add(startIndex); // Add the GameId of the first game of the sequence
@@ -106,7 +106,7 @@ namespace DartFormulaAI
             while (i < serie.Count)
             {
                 // Look for the start of a new play attempt sequence
-                if (serie[i].Notes.Contains(WinFirst, StringComparison.OrdinalIgnoreCase))
+                if (serie[i].Notes.IndexOf(WinFirst, StringComparison.OrdinalIgnoreCase) >= 0)
                 {
                     // Position of the first game, kept so it can be updated once the final game is
                     // found.
@@ -116,13 +116,13 @@ namespace DartFormulaAI
                     int currentIndex = i + 1;
 
                     // 1) Skip all WIN After games
-                    while (currentIndex < serie.Count && serie[currentIndex].Notes.Contains(WinAfter, StringComparison.OrdinalIgnoreCase))
+                    while (currentIndex < serie.Count && serie[currentIndex].Notes.IndexOf(WinAfter, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         currentIndex++;
                     }
 
                     // 2) Now we should be at the WIN Final
-                    if (currentIndex < serie.Count && serie[currentIndex].Notes.Contains(WinFinal, StringComparison.OrdinalIgnoreCase))
+                    if (currentIndex < serie.Count && serie[currentIndex].Notes.IndexOf(WinFinal, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         // This is a complete sequence.
 

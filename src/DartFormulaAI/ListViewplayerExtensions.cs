@@ -114,7 +114,7 @@ namespace DartFormulaAI
         {
             int total = 0;
             // Split the throws string, ignoring empty entries
-            var parts = throws.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            var parts = throws.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim());
             foreach (var part in parts)
             {
                 if (string.IsNullOrWhiteSpace(part))

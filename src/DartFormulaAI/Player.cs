@@ -401,7 +401,7 @@ namespace DartFormulaAI
 
             // Parse number: S/D/T + number
             char prefix = s[0];
-            if (!int.TryParse(s.AsSpan(1), out int number) || number < 1 || number > 20)
+            if (!int.TryParse(s.Substring(1), out int number) || number < 1 || number > 20)
                 throw new ArgumentException("Invalid score", nameof(rawScore));
             int type;
             switch (prefix)
