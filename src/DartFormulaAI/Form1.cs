@@ -107,7 +107,7 @@ namespace DartFormulaAI
         /// <summary>
         /// Starts a match with the form's game type, first-to and double-out settings.
         /// </summary>
-        internal void StartMatch(List<(string name, bool useSim, int accuracy)> entries)
+        internal DartGame StartMatch(List<(string name, bool useSim, int accuracy)> entries)
         {
             _simTimer.Stop();
             int gameType = int.Parse(cmbGameType.Text);
@@ -154,6 +154,7 @@ namespace DartFormulaAI
             tabMain.SelectedTab = tabGame;
             txtThrow.Focus();
             _simTimer.Start();
+            return _game;
         }
 
         private static HashSet<string> RegisteredPlayerNames()
@@ -179,6 +180,9 @@ namespace DartFormulaAI
             await ThrowDart(text, false);
         }
 
+        /// <summary>
+        /// A simulated player aims at the first dart of its checkout, else at the best scoring dart.
+        /// </summary>
         private async void SimTimer_Tick(object sender, EventArgs e)
         {
             if (_game == null || _game.IsGameOver || _game.IsPaused || !_game.CurrentPlayer.Sim.UseSimulator) return;

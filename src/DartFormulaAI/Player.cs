@@ -109,9 +109,8 @@ namespace DartFormulaAI
         public readonly int[] hitCountsArray = new int[3 * 20 + 3];
 
         /// <summary>
-        /// Returns the text before the first comma, e.g. "T20,T20,DB" gives "T20". Strings of two
-        /// characters or fewer, and longer ones without a comma, are returned whole or empty as the
-        /// branches show; anything starting with "NO" gives an empty string.
+        /// Returns the text before the first comma, e.g. "T20,T20,DB" gives "T20"; a checkout of one
+        /// dart, such as "D16", is returned whole. Anything starting with "NO" gives an empty string.
         /// </summary>
         public string GetFirstOfCheckOut()
         {
@@ -127,7 +126,7 @@ namespace DartFormulaAI
                         result += _checkout[i];
                     }
                 }
-                return result;
+                return result == "" ? _checkout : result;
             }
             return _checkout;
         }

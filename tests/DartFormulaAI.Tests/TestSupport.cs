@@ -1,0 +1,90 @@
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using DartFormulaAI;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DartFormulaAI.Tests
+{
+    /// <summary>
+    /// Each test runs in a new working directory, so MyDart.db starts empty.
+    /// </summary>
+    public abstract class DatabaseTest
+    {
+        protected DatabaseTest()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "dart-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Directory.SetCurrentDirectory(dir);
+            DatabaseSchema.EnsureCreated();
+        }
+
+        /// <summary>
+        /// A player whose throws are the given darts; "#" after a dart marks it not counted.
+        /// </summary>
+        protected static Player NewPlayer(string name, int score, int wonLegs, params string[] darts)
+        {
+            var player = new Player(name, 0) { Score = score, WonLegs = wonLegs };
+            foreach (var dart in darts)
+                player.Throws.Add(new ThrowRecord(dart.TrimEnd('#'), !dart.EndsWith("#")));
+            return player;
+        }
+
+        protected static int SaveLeg(string notes, int leg, Player winner, params Player[] others)
+        {
+            var players = new[] { winner }.Concat(others).ToList();
+            return GameRepository.InsertGame("501 First to 2", winner.Name, winner.GetStringLastVisitThrows(),
+                winner.ValidThrowsCount(), notes, leg, players);
+        }
+
+        private static readonly Lazy<SynchronizationContext> UiThread = new Lazy<SynchronizationContext>(() =>
+        {
+            SynchronizationContext context = null;
+            var ready = new ManualResetEventSlim();
+            var thread = new Thread(() =>
+            {
+                context = new WindowsFormsSynchronizationContext();
+                SynchronizationContext.SetSynchronizationContext(context);
+                ready.Set();
+                Application.Run();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.Wait();
+            return context;
+        });
+
+        /// <summary>
+        /// Runs the body on the UI thread with the main window open, as the program runs it.
+        /// </summary>
+        protected static void OnForm(Func<Form1, Task> body)
+        {
+            var done = new TaskCompletionSource<bool>();
+            UiThread.Value.Post(_ =>
+            {
+                var form = new Form1(new string[0]);
+                form.Shown += async (s, e) =>
+                {
+                    try { await body(form); done.TrySetResult(true); }
+                    catch (Exception ex) { done.TrySetException(ex); }
+                    finally { form.Close(); }
+                };
+                form.Show();
+            }, null);
+            if (!done.Task.Wait(TimeSpan.FromMinutes(2)))
+                throw new TimeoutException("The main window did not finish.");
+            done.Task.GetAwaiter().GetResult();
+        }
+
+        protected static async Task Until(Func<bool> condition, int seconds = 10)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end) throw new TimeoutException("Condition not reached.");
+                await Task.Delay(20);
+            }
+        }
+    }
+}
