@@ -481,7 +481,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     {
                         float size = Math.Max(s.MarkerStyle == MarkerStyle.None ? (lines ? 4 : 7) : s.MarkerSize, 4);
                         p.Bounds = new RectangleF(pt.X - size / 2, pt.Y - size / 2, size, size);
-                        if (s.MarkerStyle == MarkerStyle.None && lines && p.BorderColor.IsEmpty && p.Color.IsEmpty) continue;
+                        if (s.MarkerStyle == MarkerStyle.None && lines && points.Count > 1 && p.BorderColor.IsEmpty && p.Color.IsEmpty) continue;
                         var fill = !p.Color.IsEmpty ? p.Color : !s.MarkerColor.IsEmpty ? s.MarkerColor : s.DrawColor;
                         using (var brush = new SolidBrush(fill))
                         {

@@ -7,21 +7,6 @@ namespace DartFormulaAI.Tests
     /// </summary>
     public class MatchTests : DatabaseTest
     {
-        private static async Task Throw(Form1 form, params string[] darts)
-        {
-            foreach (var dart in darts)
-                await form.ThrowDart(dart, false);
-        }
-
-        /// <summary>
-        /// The starter scores 501 in nine darts while the other player throws singles.
-        /// </summary>
-        private static async Task NineDarter(Form1 form, DartGame game, int legsSaved)
-        {
-            await Throw(form, "T20", "T20", "T20", "S1", "S1", "S1", "T20", "T20", "T20", "S1", "S1", "S1", "T20", "T19", "D12");
-            await Until(() => GameHistory.GetGamesE().Count == legsSaved && (game.IsGameOver || game.CurrentPlayer.Score == 501));
-        }
-
         [Fact]
         public void A_new_match_registers_its_players_and_fills_the_board()
         {

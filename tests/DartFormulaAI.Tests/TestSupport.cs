@@ -77,6 +77,21 @@ namespace DartFormulaAI.Tests
             done.Task.GetAwaiter().GetResult();
         }
 
+        protected static async Task Throw(Form1 form, params string[] darts)
+        {
+            foreach (var dart in darts)
+                await form.ThrowDart(dart, false);
+        }
+
+        /// <summary>
+        /// The starter scores 501 in nine darts while the other player throws singles.
+        /// </summary>
+        protected static async Task NineDarter(Form1 form, DartGame game, int legsSaved)
+        {
+            await Throw(form, "T20", "T20", "T20", "S1", "S1", "S1", "T20", "T20", "T20", "S1", "S1", "S1", "T20", "T19", "D12");
+            await Until(() => GameHistory.GetGamesE().Count == legsSaved && (game.IsGameOver || game.CurrentPlayer.Score == 501));
+        }
+
         protected static async Task Until(Func<bool> condition, int seconds = 10)
         {
             var end = DateTime.UtcNow.AddSeconds(seconds);

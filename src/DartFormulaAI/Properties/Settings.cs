@@ -13,19 +13,19 @@ namespace DartFormulaAI.Properties
         [UserScopedSetting, DefaultSettingValue("100, 100")]
         public Point frmCh1Pos { get => (Point)this[nameof(frmCh1Pos)]; set => this[nameof(frmCh1Pos)] = value; }
 
-        [UserScopedSetting, DefaultSettingValue("800, 450")]
+        [UserScopedSetting, DefaultSettingValue("816, 489")]
         public Size frmCh1Size { get => (Size)this[nameof(frmCh1Size)]; set => this[nameof(frmCh1Size)] = value; }
 
         [UserScopedSetting, DefaultSettingValue("150, 150")]
         public Point frmCh2Pos { get => (Point)this[nameof(frmCh2Pos)]; set => this[nameof(frmCh2Pos)] = value; }
 
-        [UserScopedSetting, DefaultSettingValue("800, 450")]
+        [UserScopedSetting, DefaultSettingValue("816, 489")]
         public Size frmCh2Size { get => (Size)this[nameof(frmCh2Size)]; set => this[nameof(frmCh2Size)] = value; }
 
         [UserScopedSetting, DefaultSettingValue("200, 200")]
         public Point frmCh3Pos { get => (Point)this[nameof(frmCh3Pos)]; set => this[nameof(frmCh3Pos)] = value; }
 
-        [UserScopedSetting, DefaultSettingValue("600, 400")]
+        [UserScopedSetting, DefaultSettingValue("616, 439")]
         public Size frmCh3Size { get => (Size)this[nameof(frmCh3Size)]; set => this[nameof(frmCh3Size)] = value; }
 
         [UserScopedSetting, DefaultSettingValue("White")]
