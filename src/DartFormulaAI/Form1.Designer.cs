@@ -657,7 +657,7 @@ namespace DartFormulaAI
             dgvReport.AllowUserToAddRows = false;
             dgvReport.AllowUserToDeleteRows = false;
             dgvReport.RowHeadersVisible = false;
-            dgvReport.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
+            dgvReport.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             dgvReport.Name = "dgvReport";
             menuStrip1.Items.Add(mnuCharts);
             mnuCharts.DropDownItems.AddRange(new ToolStripItem[] { mnuChartVisitRounds, mnuChartVisitThrows, mnuChartRemaining, mnuChartHighVisits, mnuChartLegProgress });

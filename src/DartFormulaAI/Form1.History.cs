@@ -152,6 +152,7 @@ namespace DartFormulaAI
                     var series = GameRepository.AddSeries(match.GameId, match.GameEndID, dialog.InputText);
                     lblStatus.Text = $"Series '{series.Description}' saved.";
                     GameRepository.LoadSeriesIntoComboBox(cmbSeries);
+                    cmbSeries.SelectedIndex = 0;
                 }
                 catch (ArgumentException ex)
                 {

@@ -105,7 +105,10 @@ namespace DartFormulaAI.Tests
             {
                 var game = form.StartMatch(new List<(string, bool, int)> { ("Sim1", true, 7), ("Sim2", true, 7) });
                 foreach (var player in game.Players)
+                {
                     player.Sim.stdDevMm = 0;
+                    player.Sim.rnd = new Random(player.Name.Length);
+                }
                 game.IsPaused = true;
                 await Task.Delay(1500);
                 Assert.Empty(game.CurrentPlayer.Throws);

@@ -87,5 +87,24 @@ namespace DartFormulaAI.Tests
             Assert.Equal(3, throws.Count(t => !t.Ok));
             Assert.Equal(0, GameRepository.AllThrows(new Player("Nobody", 0)));
         }
+
+        [Fact]
+        public void A_saved_colour_is_read_back_with_the_other_settings_kept()
+        {
+            var settings = DartFormulaAI.Properties.Settings.Default;
+            try
+            {
+                settings.SB_BACK = System.Drawing.Color.Teal;
+                settings.Save();
+                settings.Reload();
+                Assert.Equal(System.Drawing.Color.Teal, ThemeSettings.Get("SB_BACK"));
+                Assert.Equal(System.Drawing.Color.White, ThemeSettings.Get("SB_FORE"));
+                Assert.Equal(new System.Drawing.Size(616, 439), settings.frmCh3Size);
+            }
+            finally
+            {
+                settings.Reset();
+            }
+        }
     }
 }

@@ -10,6 +10,17 @@ namespace DartFormulaAI.Properties
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
+        /// <summary>
+        /// Mono writes a setting still at its default as an empty value, which reads back as an
+        /// empty colour or point; setting each to itself first stores its real value.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+                this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [UserScopedSetting, DefaultSettingValue("100, 100")]
         public Point frmCh1Pos { get => (Point)this[nameof(frmCh1Pos)]; set => this[nameof(frmCh1Pos)] = value; }
 
