@@ -11,14 +11,14 @@ using System.Linq;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
-    public enum SeriesChartType { Point, FastPoint, Bubble, Line, Spline, StepLine, FastLine, Bar, StackedBar, Column, StackedColumn, Area, StackedArea, SplineArea, Range, SplineRange, RangeBar, RangeColumn, Radar, Polar, ErrorBar, BoxPlot, Renko, ThreeLineBreak, Kagi, PointAndFigure, Pie, Doughnut, Funnel, Pyramid, Stock, Candlestick }
-    public enum MarkerStyle { None, Square, Circle, Diamond, Triangle, Cross, Star4, Star5, Star6, Star10 }
-    public enum ChartDashStyle { NotSet, Dash, DashDot, DashDotDot, Dot, Solid }
+    public enum SeriesChartType { Point, FastPoint, Bubble, Line, StepLine, FastLine, Bar, Column, StackedArea, Range, SplineRange, RangeBar, RangeColumn, Radar, Polar, ErrorBar, Pie, Doughnut, Funnel, Pyramid, Candlestick }
+    public enum MarkerStyle { None, Square, Circle }
+    public enum ChartDashStyle { NotSet, Dash, Dot, Solid }
     public enum Docking { Top, Right, Bottom, Left }
     public enum LegendStyle { Column, Row, Table }
-    public enum LabelMarkStyle { None, SideMark, LineSideMark, Box }
-    public enum ChartColorPalette { None, Bright, Grayscale, Excel, Light, Pastel, EarthTones, SemiTransparent, Berry, Chocolate, Fire, SeaGreen, BrightPastel }
-    public enum ChartElementType { Nothing, Title, PlotArea, Axis, DataPoint, LegendArea, LegendTitle, LegendHeader, LegendItem }
+    public enum LabelMarkStyle { None, Box }
+    public enum ChartColorPalette { None, SemiTransparent, BrightPastel }
+    public enum ChartElementType { Nothing, PlotArea, DataPoint, LegendHeader, LegendItem }
 
     /// <summary>Position in percent of the chart; Auto until a value is set.</summary>
     public class ElementPosition
@@ -197,7 +197,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
     {
         public ChartElementType ChartElementType { get; internal set; } = ChartElementType.Nothing;
         public Series Series { get; internal set; }
-        public int PointIndex { get; internal set; } = -1;
     }
 
     public class Chart : Control, ISupportInitialize
@@ -247,7 +246,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     var bounds = series.Points[i].Bounds;
                     bounds.Inflate(3, 3);
                     if (bounds.Contains(x, y))
-                        return new HitTestResult { ChartElementType = ChartElementType.DataPoint, Series = series, PointIndex = i };
+                        return new HitTestResult { ChartElementType = ChartElementType.DataPoint, Series = series };
                 }
             }
             if (_plotArea.Contains(x, y)) result.ChartElementType = ChartElementType.PlotArea;
