@@ -83,9 +83,9 @@ LEFT JOIN (SELECT gp.PlayerName, SUM(gp.WonLegs) AS TotalLegsWon FROM GamePlayer
            JOIN Games g ON g.GameID = gp.GameID WHERE g.Notes LIKE '%WIN Final%' GROUP BY gp.PlayerName) AS f
     ON f.PlayerName = t.Name;";
 
-        public static void EnsureCreated(string dbFile = "MyDart.db")
+        public static void EnsureCreated()
         {
-            using (var conn = new SQLiteConnection($"Data Source={dbFile};Version=3;"))
+            using (var conn = new SQLiteConnection("Data Source=MyDart.db;Version=3;"))
             {
                 conn.Open();
                 using (var cmd = new SQLiteCommand(Sql, conn))

@@ -21,7 +21,6 @@ namespace DartFormulaAI
         /// </summary>
         public Dictionary<string, List<int>> Data
         {
-            get { return _data; }
             set { _data = value ?? new Dictionary<string, List<int>>(); }
         }
 
