@@ -8,7 +8,7 @@ namespace DartFormulaAI.Tests
         private static double[] Values(Series series) => series.Points.Select(p => p.YValues[0]).ToArray();
 
         [Fact]
-        public async Task Visit_chart_adds_only_new_rounds_and_the_winning_visit()
+        public void Visit_chart_adds_only_new_rounds_and_the_winning_visit() => OnUi(async () =>
         {
             var form = new frmPSChart("");
             var chart = form.Controls.OfType<Chart>().Single();
@@ -23,10 +23,10 @@ namespace DartFormulaAI.Tests
             Assert.Equal(new double[] { 1, 2, 3 }, chart.Series["Ann"].Points.Select(p => p.XValue));
             Assert.Equal("Winner!", chart.Series["Ann"].Points.Last().Label);
             Assert.Equal(PlayerColorManager.GetColorForPlayer("Ben"), chart.Series["Ben"].Color);
-        }
+        });
 
         [Fact]
-        public void Remaining_score_chart_shows_each_players_score()
+        public void Remaining_score_chart_shows_each_players_score() => OnUi(() =>
         {
             var form = new frmColChartP();
             var chart = form.Controls.OfType<MyDart.DartsScoreboard>().Single().Controls.OfType<Chart>().Single();
@@ -36,7 +36,8 @@ namespace DartFormulaAI.Tests
             form.SetData(new List<Player> { new Player("Ann", 0) { Score = 0 }, new Player("Ben", 0) { Score = 495 } });
             Assert.Equal(new double[] { 0 }, Values(chart.Series["Ann"]));
             Assert.Equal(2, chart.Series.Count);
-        }
+            return Task.CompletedTask;
+        });
 
         [Fact]
         public void A_leg_progress_chart_is_saved_for_the_last_leg_of_the_match()

@@ -126,9 +126,13 @@ namespace DartFormulaAI.Tests
             Assert.Equal("Spring (2)", GameRepository.AddSeries(4, 5, "Spring").Description);
             Assert.Throws<ArgumentException>(() => GameRepository.AddSeries(1, 3, " "));
 
-            var combo = new System.Windows.Forms.ComboBox();
-            GameRepository.LoadSeriesIntoComboBox(combo);
-            Assert.Equal(new[] { "Spring", "Spring (2)" }, combo.Items.Cast<SeriesItem>().Select(s => s.Description).OrderBy(d => d));
+            OnUi(() =>
+            {
+                var combo = new System.Windows.Forms.ComboBox();
+                GameRepository.LoadSeriesIntoComboBox(combo);
+                Assert.Equal(new[] { "Spring", "Spring (2)" }, combo.Items.Cast<SeriesItem>().Select(s => s.Description).OrderBy(d => d));
+                return Task.CompletedTask;
+            });
 
             var games = ChartDataLoader.LoadGameRange(series.SeriesID);
             Assert.Equal(new[] { 1, 2, 3 }, games.Select(g => g.GameID));

@@ -46,7 +46,10 @@ namespace DartFormulaAI.Tests
             {
                 context = new WindowsFormsSynchronizationContext();
                 SynchronizationContext.SetSynchronizationContext(context);
-                ready.Set();
+                // Work is posted only once the message loop runs.
+                EventHandler started = null;
+                started = (s, e) => { Application.Idle -= started; ready.Set(); };
+                Application.Idle += started;
                 Application.Run();
             }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
@@ -56,25 +59,43 @@ namespace DartFormulaAI.Tests
         });
 
         /// <summary>
-        /// Runs the body on the UI thread with the main window open, as the program runs it.
+        /// Runs the body on the UI thread, where the program's windows live.
+        /// </summary>
+        protected static void OnUi(Func<Task> body)
+        {
+            var done = new TaskCompletionSource<bool>();
+            UiThread.Value.Post(async _ =>
+            {
+                try { await body(); done.TrySetResult(true); }
+                catch (Exception ex) { done.TrySetException(ex); }
+            }, null);
+            if (!done.Task.Wait(TimeSpan.FromMinutes(2)))
+                throw new TimeoutException("The UI thread did not finish.");
+            done.Task.GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// Runs the body with the main window open, as the program runs it.
         /// </summary>
         protected static void OnForm(Func<Form1, Task> body)
         {
-            var done = new TaskCompletionSource<bool>();
-            UiThread.Value.Post(_ =>
+            OnUi(async () =>
             {
+                // The window is closed only after the finish table it starts at load has arrived,
+                // so the worker never reports to a closed window.
+                var worked = new TaskCompletionSource<bool>();
+                EventHandler<List<(int darts, int artNum, int score, int fillCount)>> done = (s, e) => worked.TrySetResult(true);
+                Worker.WorkCompleted += done;
                 var form = new Form1(new string[0]);
-                form.Shown += async (s, e) =>
-                {
-                    try { await body(form); done.TrySetResult(true); }
-                    catch (Exception ex) { done.TrySetException(ex); }
-                    finally { form.Close(); }
-                };
                 form.Show();
-            }, null);
-            if (!done.Task.Wait(TimeSpan.FromMinutes(2)))
-                throw new TimeoutException("The main window did not finish.");
-            done.Task.GetAwaiter().GetResult();
+                try { await body(form); }
+                finally
+                {
+                    await Task.WhenAny(worked.Task, Task.Delay(10000));
+                    Worker.WorkCompleted -= done;
+                    form.Close();
+                }
+            });
         }
 
         protected static async Task Throw(Form1 form, params string[] darts)
