@@ -547,7 +547,7 @@ namespace DartFormulaAI
             // 
             btnMatchHighScores.Location = new Point(8, 116);
             btnMatchHighScores.Size = new Size(200, 30);
-            btnMatchHighScores.Text = "High visits of this match";
+            btnMatchHighScores.Text = "Players' saved high visits";
             btnMatchHighScores.Name = "btnMatchHighScores";
             btnMatchHighScores.Click += btnMatchHighScores_Click;
             // 

@@ -55,7 +55,7 @@ namespace DartFormulaAI
         private void btnMatchHighScores_Click(object sender, EventArgs e)
         {
             if (_game == null) return;
-            var chart = new frmChartVisitHights { Data = new ScoreFetcher().GetInterestingScores(_game.Players.Select(p => p.Name)), Leg = _legNumber };
+            var chart = new frmChartVisitHights { Data = new ScoreFetcher().GetInterestingScores(_game.Players.Select(p => p.Name)) };
             chart.UpdateChart();
             chart.Show(this);
         }

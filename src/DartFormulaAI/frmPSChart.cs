@@ -37,7 +37,7 @@ namespace DartFormulaAI
 
         /// <summary>
         /// Adds the rounds that are new since the last update; each new point rises from zero to
-        /// its score.
+        /// its score. Winner points are not rounds of Data, so they are not counted.
         /// </summary>
         public async Task UpdatePlayerScoresAnimated()
         {
@@ -46,7 +46,7 @@ namespace DartFormulaAI
             foreach (var player in _data)
             {
                 var series = GetOrAddSeries(player.Key);
-                for (int i = series.Points.Count; i < player.Value.Count; i++)
+                for (int i = series.Points.Count(p => p.Label != "Winner!"); i < player.Value.Count; i++)
                     added.Add((series.Points.AddXY(i + 1, 0), player.Value[i]));
             }
             for (int step = 1; step <= steps; step++)

@@ -23,6 +23,10 @@ namespace DartFormulaAI.Tests
             Assert.Equal(new double[] { 1, 2, 3 }, chart.Series["Ann"].Points.Select(p => p.XValue));
             Assert.Equal("Winner!", chart.Series["Ann"].Points.Last().Label);
             Assert.Equal(PlayerColorManager.GetColorForPlayer("Ben"), chart.Series["Ben"].Color);
+            form.Data = new Dictionary<string, List<int>> { ["Ann"] = new List<int> { 60, 100, 140 }, ["Ben"] = new List<int> { 26, 45, 85 } };
+            await form.UpdatePlayerScoresAnimated();
+            Assert.Equal(new double[] { 60, 100, 81, 140 }, Values(chart.Series["Ann"]));
+            Assert.Equal(new double[] { 26, 45, 85 }, Values(chart.Series["Ben"]));
         });
 
         [Fact]
