@@ -64,7 +64,7 @@ namespace DartFormulaAI
         public void AddWinnerScore(string name, int score)
         {
             var series = GetOrAddSeries(name);
-            var point = series.Points.AddXY(series.Points.Count + 1, score);
+            var point = series.Points.AddXY(series.Points.Count(p => p.Label != "Winner!") + 1, score);
             point.Label = "Winner!";
             point.Color = Color.Gold;
             point.BorderColor = Color.DarkGoldenrod;

@@ -27,6 +27,8 @@ namespace DartFormulaAI.Tests
             await form.UpdatePlayerScoresAnimated();
             Assert.Equal(new double[] { 60, 100, 81, 140 }, Values(chart.Series["Ann"]));
             Assert.Equal(new double[] { 26, 45, 85 }, Values(chart.Series["Ben"]));
+            form.AddWinnerScore("Ann", 60);
+            Assert.Equal(new double[] { 1, 2, 3, 3, 4 }, chart.Series["Ann"].Points.Select(p => p.XValue));
         });
 
         [Fact]
