@@ -152,7 +152,7 @@ namespace DartFormulaAI
                 new ChartTypeItem { DisplayName = "Range Chart", Value = SeriesChartType.Range },
                 new ChartTypeItem { DisplayName = "RangeBar Chart", Value = SeriesChartType.RangeBar },
                 new ChartTypeItem { DisplayName = "RangeColumn Chart", Value = SeriesChartType.RangeColumn },
-                new ChartTypeItem { DisplayName = "Spline Chart", Value = SeriesChartType.SplineRange },
+                new ChartTypeItem { DisplayName = "Spline Chart", Value = SeriesChartType.Spline },
                 new ChartTypeItem { DisplayName = "StackedArea Chart", Value = SeriesChartType.StackedArea }
             };
         }

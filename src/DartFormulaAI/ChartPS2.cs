@@ -95,14 +95,14 @@ namespace DartFormulaAI
             if (_lastThrowsX == null)
             {
                 _lastThrowsX = [];
-                _lastThrowsX[player.Name] = 1;
+                _lastThrowsX[player.Name] = 0;
 
             }
             else
             {
                 if (!_lastThrowsX.ContainsKey(player.Name))
                 {
-                    _lastThrowsX[player.Name] = 1;
+                    _lastThrowsX[player.Name] = 0;
                 }
             }
 
@@ -188,6 +188,12 @@ namespace DartFormulaAI
                 _data.Add((player.Name, playerPoints));
             }
 
+            // A series already on the chart gets the new point directly, so the bust and winner
+            // points added to it stay; only a player without a series has UpdateChart build it.
+            if (chart1.Series.IndexOf(player.Name) < 0)
+                UpdateChart();
+            else
+                playerPoints.ForEach(p => chart1.Series[player.Name].Points.AddXY(p.x, p.y));
 
             if (isWinner)
             {
@@ -213,8 +219,6 @@ namespace DartFormulaAI
                 }
 
             }
-
-            UpdateChart();
         }
 
         /// <summary>
@@ -253,7 +257,8 @@ namespace DartFormulaAI
 
         /// <summary>
         /// Rebuilds every series from _data alone. Points added directly to a series elsewhere are
-        /// not carried into the rebuilt one.
+        /// not carried into the rebuilt one, so SetOrUpdateData(Player) calls it only for a new
+        /// player's series.
         /// </summary>
         public void UpdateChart()
         {

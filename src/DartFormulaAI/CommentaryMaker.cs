@@ -29,11 +29,12 @@ namespace DartFormulaAI
             int currentScore = scores[currentPlayer];
 
            
-            // Ties are ordered by name, so the rank is the same on every call for the same scores.
+            // Ties are ordered by name, so the order is the same on every call for the same scores.
             var ordered = scores.OrderByDescending(kvp => kvp.Value).ThenBy(kvp => kvp.Key).ToList();
 
             int topScore = ordered.First().Value;
-            int rank = ordered.FindIndex(kvp => kvp.Key == currentPlayer) + 1; // 1-based rank
+            // The rank is the place of the first player on the same score, so tied players share it.
+            int rank = ordered.FindIndex(kvp => kvp.Value == currentScore) + 1; // 1-based rank
 
             // These are all players whose score equals the current player's, including the current
             // player.

@@ -126,13 +126,14 @@ public static class InputBoxHelper
     /// </summary>
     public static string Show(string title, string prompt, string defaultValue = "")
     {
-        // The using blocks dispose the form and all its controls on return. The text is read
+        // The using blocks dispose the form, all its controls and its font on return. The text is read
         // inside the block, before disposal.
         using (var form = new Form())
         using (var lbl = new Label())
         using (var txt = new TextBox())
         using (var btnOk = new Button())
         using (var btnCancel = new Button())
+        using (var font = new Font("Segoe UI", 9F))
         {
             form.Text = title;
             form.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -140,7 +141,7 @@ public static class InputBoxHelper
             form.MinimizeBox = false;
             form.MaximizeBox = false;
             form.ClientSize = new Size(400, 150);
-            form.Font = new Font("Segoe UI", 9F);
+            form.Font = font;
 
             lbl.Text = prompt;
             lbl.SetBounds(10, 10, 380, 20);

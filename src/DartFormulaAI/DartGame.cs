@@ -421,7 +421,7 @@ namespace DartFormulaAI
         /// <summary>
         /// Records a throw either from an AI or human player.
         /// </summary>
-        public bool RecordThrow(string score, bool simulateAim = false)
+        public async Task<bool> RecordThrow(string score, bool simulateAim = false)
         {
             if (string.IsNullOrWhiteSpace(score))
                 return false;
@@ -446,15 +446,15 @@ namespace DartFormulaAI
                     return false;
                 }
 
-                return ProcessLandedThrow(landed);
+                return await ProcessLandedThrow(landed);
             }
             else
             {
-                return ProcessLandedThrow(userThrow);
+                return await ProcessLandedThrow(userThrow);
             }
         }
 
-        private bool ProcessLandedThrow(string s)
+        private async Task<bool> ProcessLandedThrow(string s)
         {
             if (string.IsNullOrWhiteSpace(s))
                 return false;
@@ -485,7 +485,7 @@ namespace DartFormulaAI
                     return false;
                 }
 
-                AddScore(landed, score);
+                await AddScore(landed, score);
                 return true;
             }
             catch (Exception ex)

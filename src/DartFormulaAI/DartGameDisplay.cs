@@ -416,8 +416,10 @@ namespace DartFormulaAI
             }
             else
             {
-                // A player who is not yet on the board is added with a Leg of 0.
+                // A player who is not yet on the board is added with a Leg of 0, and the ranks are
+                // rebuilt so `_ranks` keeps one entry per row.
                 Coll.Add(new DisplayFields { Name = name, Score = score, Throws = throws, VisitSum = vis, Checkout = ckout });
+                _ranks = ((List<int>)Coll.Select(c => c.Score).ToList()).RankByIncrease();
             }
             // The name column only ever widens, so the row layout stays aligned once a long name
             // has been seen.
@@ -733,13 +735,16 @@ namespace DartFormulaAI
             }
         }
         /// <summary>
-        /// Prepares an automatic pagination scroll timer with specified interval (ms).
+        /// Starts an automatic pagination scroll timer with specified interval (ms).
         /// </summary>
         public static void StartAutoScroll(int intervalMs = 3000)
         {
+            // Both scroll modes share one timer, so a running one is stopped before it is replaced.
+            _scrollTimer?.Stop();
             _scrollTimer = new System.Windows.Forms.Timer();
             _scrollTimer.Interval = intervalMs;
             _scrollTimer.Tick += (s, e) => NextPage();
+            _scrollTimer.Start();
         }
 
         /// <summary>
@@ -750,7 +755,7 @@ namespace DartFormulaAI
             _scrollTimer?.Stop();
         }
         /// <summary>
-        /// Prepares a smooth, continuous scrolling mode for the scoreboard.
+        /// Starts a smooth, continuous scrolling mode for the scoreboard.
         /// </summary>
         /// <param name="intervalMs">The time in milliseconds between each scroll step.</param>
         public static void StartSmoothScroll(int intervalMs = 1000)
@@ -758,6 +763,7 @@ namespace DartFormulaAI
             if (Coll == null || Coll.Count == 0)
                 return;
 
+            _scrollTimer?.Stop();
             _scrollTimer = new System.Windows.Forms.Timer();
             _scrollTimer.Interval = intervalMs;
             _scrollTimer.Tick += (s, e) =>
@@ -765,6 +771,7 @@ namespace DartFormulaAI
                 _scrollIndex = (_scrollIndex + 1) % Coll.Count;
                 ShowScrollingScoreboard();
             };
+            _scrollTimer.Start();
         }
         /// <summary>
         /// Stops smooth scroll mode if active.

@@ -202,7 +202,7 @@ namespace DartFormulaAI
             try
             {
                 var thrower = _game.CurrentPlayer;
-                if (_game.RecordThrow(text, simulateAim) && !_game.IsGameOver && thrower.ArrowCount == 0)
+                if (await _game.RecordThrow(text, simulateAim) && !_game.IsGameOver && thrower.ArrowCount == 0)
                 {
                     await _game.SetNextPlayer();
                     _game.CurrentPlayer.CurrentVisitScore = 0;

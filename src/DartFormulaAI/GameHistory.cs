@@ -74,7 +74,7 @@ namespace DartFormulaAI
                     //both parameters supplied
                     else if ((idx1 > 0) && (idx2 > 0))
                     {
-                        command = @"SELECT GameID, DatePlayedUTC, GameType, PlayerCount, WinnerName, ThrowCount, Legs, Notes FROM Games DESC WHERE GameID >= @idx1 AND GameID <= @idx2 ORDER BY GameID;";
+                        command = @"SELECT GameID, DatePlayedUTC, GameType, PlayerCount, WinnerName, ThrowCount, Legs, Notes FROM Games WHERE GameID >= @idx1 AND GameID <= @idx2 ORDER BY GameID DESC;";
 
                         cmd.CommandText = command;
                         cmd.Parameters.AddWithValue("@idx1", idx1);
@@ -110,7 +110,7 @@ namespace DartFormulaAI
                                 reader.GetString(4),
                                 reader.GetInt32(5),
                                 reader.GetInt32(6),
-                                reader.GetString(7)
+                                reader.IsDBNull(7) ? string.Empty : reader.GetString(7)
                             )); ;
                         }
                         // The list is returned from inside the using blocks; the reader, command

@@ -26,22 +26,23 @@ namespace DartFormulaAI
             {
                 conn.Open();
 
-                // This counts rows that contain at least one throw with Ok false, not the number
-                // of such throws.
+                // This counts rows that contain at least one throw with Ok false (which ->> reads
+                // as 0), not the number of such throws.
                 string sql = $@"SELECT COUNT(*) AS FalseCount
                 FROM GamePlayThrows
-                WHERE Name = 'Jonas'
+                WHERE Name = @name
                 AND EXISTS (
                 SELECT 1
                 FROM json_each(Throws)
-                WHERE json_each.value ->> '$.Ok' = 'false'
+                WHERE json_each.value ->> '$.Ok' = 0
             );";
 
                 using (var cmd = new SQLiteCommand(sql, conn))
                 {
+                    cmd.Parameters.AddWithValue("@name", playername);
                     // COUNT(*) returns a long, so it is unboxed as long before narrowing to int.
                     int count = (int)(long)cmd.ExecuteScalar();
-                    results.Add(("Jonas", count));
+                    results.Add((playername, count));
                 }
             }
 
@@ -350,7 +351,7 @@ namespace DartFormulaAI
             using (var conn = new SQLiteConnection("Data Source=MyDart.db"))
             {
                 conn.Open();
-                using (var cmd = new SQLiteCommand("SELECT Name FROM ChartData WHERE GameID = @GameID", conn))
+                using (var cmd = new SQLiteCommand("SELECT DataJson FROM ChartData WHERE GameID = @GameID", conn))
                 {
                     cmd.Parameters.AddWithValue("@GameID", gameId);
                     using (var reader = cmd.ExecuteReader())
@@ -1282,12 +1283,12 @@ namespace DartFormulaAI
                 if (id2 == -1)
                 {
                     // When no end id is given, the series ends at the first game at or after id1
-                    // whose notes contain "WIN Final". SQLite LIKE ignores case for ASCII letters,
-                    // so "win final" also matches.
+                    // whose notes contain "WIN Final", or runs on to the last game while none does.
+                    // SQLite LIKE ignores case for ASCII letters, so "win final" also matches.
                     using (var cmdt = new SQLiteCommand("SELECT MIN(GameID) as LastGameID FROM Games WHERE GameID >= @id AND Notes like '%WIN Final%'", conn))
                     {
                         cmdt.Parameters.AddWithValue("@id", id1);
-                        id2 = (int)(long)cmdt.ExecuteScalar();
+                        id2 = cmdt.ExecuteScalar() is long lastGameId ? (int)lastGameId : int.MaxValue;
                     }
                 }
                 using (var cmd = new SQLiteCommand(@"

@@ -35,8 +35,8 @@ namespace DartFormulaAI
                 // Notes must not be null here; Contains would throw on a null Notes value.
                 if (serie[i].Notes.IndexOf(WinFirst, StringComparison.OrdinalIgnoreCase) >= 0)
                 {
-                    // Records the first game's own GameId, not the final game's; the later loop
-                    // writes this same id back.
+                    // Records the first game's own GameId; the later loop finds the final game after
+                    // it.
                     int startIndex = serie[i].GameId;
                     int currentIndex = i + 1;
 
@@ -73,14 +73,14 @@ namespace DartFormulaAI
                 // Find the GameRecord corresponding to the GameId of the first game in the sequence
                 int playStartIndex = serie.FindIndex(g => g.GameId == endIndex);
 
-                // Both lookups search for the same GameId, so the first game gets its own id as
-                // GameEndID and keeps its own Name.
+                // The final game is the first "WIN Final" game after the first game, since only
+                // "WIN after" games lie between them.
                 if (playStartIndex != -1)
                 {
-                    // Set the GameEndID of the first game to the stored GameId
-                    serie[playStartIndex].GameEndID = endIndex;
+                    int playEndIndex = serie.FindIndex(playStartIndex + 1, w => w.Notes.IndexOf(WinFinal, StringComparison.OrdinalIgnoreCase) >= 0);
 
-                    int playEndIndex = serie.FindIndex(w => w.GameId == endIndex);
+                    // Set the GameEndID of the first game to the final game's GameId
+                    serie[playStartIndex].GameEndID = serie[playEndIndex].GameId;
                     serie[playStartIndex].Name = serie[playEndIndex].Name;
                 }
             }

@@ -44,8 +44,9 @@ namespace DartFormulaAI
                     // Take the next 3 throws to form a visit
                     List<(string, bool)> visitThrows = throws.Skip(i).Take(3).ToList();
 
-                    // Serialize the current visit (the 3 throws) to a JSON string.
-                    string throwsJson = JsonSerializer.Serialize(visitThrows);
+                    // Serialize the current visit (the 3 throws) to a JSON string, as throw records
+                    // like the ones SaveThrowsToDb writes.
+                    string throwsJson = JsonSerializer.Serialize(visitThrows.Select(t => new ThrowRecord(t.Item1, t.Item2)));
 
                     using (SQLiteCommand cmd = new SQLiteCommand(
                         @"
@@ -219,9 +220,9 @@ namespace DartFormulaAI
                     while (rdr.Read())
                     {
                         string visitJson = rdr.GetString(0);
-                        // Reads each visit as plain strings, so the stored JSON must be an array
-                        // of strings. An array of objects makes Deserialize throw.
-                        List<string> visitThrows = JsonSerializer.Deserialize<List<string>>(visitJson);
+                        // Each visit is stored as throw records and is read back as their display
+                        // texts, e.g. "T20" or "S5#" for a dart that did not count.
+                        List<string> visitThrows = JsonSerializer.Deserialize<List<ThrowRecord>>(visitJson)?.Select(t => t.DisplayTh).ToList();
                         // A null visit becomes an empty list, so the result keeps one entry per
                         // stored row.
                         visits.Add(visitThrows ?? new List<string>());

@@ -19,10 +19,10 @@ namespace DartFormulaAI
         public int FailedThrows { get; set; }
         /// <summary>
         /// FailedThrows / 3 is integer division. With 30 total and 6 failed: 6/3=2,
-        /// (30-2)/30*100=93.333, so the result is 6.667. Zero total gives 100.
+        /// (30-2)/30*100=93.333, so the result is 93.333. Zero total gives 100.
         /// </summary>
         public double SuccessRate => TotalThrows > 0
-            ? 100.0 - Math.Round((double)(TotalThrows - (FailedThrows / 3)) / TotalThrows * 100.0, 3)
+            ? Math.Round((double)(TotalThrows - (FailedThrows / 3)) / TotalThrows * 100.0, 3)
             : 100.0;
         public int Wins { get; set; }
         public int Games { get; set; }

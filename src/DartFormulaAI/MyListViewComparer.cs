@@ -26,10 +26,11 @@ namespace DartFormulaAI
             // keep no defined order.
             switch (col)
             {
-                // Scores compare as integers, so 60 sorts before 100. Plain text order would put
+                // Scores and totals compare as integers, so 60 sorts before 100. Plain text order would put
                 // "100" first.
                 case 1:
-                    // For column 1, try numeric comparison if both values are numbers.
+                case 3: // Total
+                    // For columns 1 and 3, try numeric comparison if both values are numbers.
                     if (int.TryParse(textX, out int numX) && int.TryParse(textY, out int numY))
                     {
                         returnVal = numX.CompareTo(numY);
@@ -41,7 +42,6 @@ namespace DartFormulaAI
                     break;
                 case 0: // Player Name
                 case 2: // Throws
-                case 3: // Total
                     returnVal = String.Compare(textX, textY, StringComparison.CurrentCultureIgnoreCase);
                     break;
             }
@@ -51,7 +51,7 @@ namespace DartFormulaAI
 
         public int CompareTo(MyListViewComparer? other)
         {
-           return CompareTo(other);
+           return other is null ? 1 : col.CompareTo(other.col);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace DartFormulaAI
             public double stdDevMm;      // σ в мм — например 8 мм = средне-быстрый
             public double biasAngleDeg;  // систематический сдвиг по углу
             public double biasRadiusMm;  // систематический сдвиг по радиусу
-            public int SimulationAccuracy;
+            public double SimulationAccuracy;
             public System.Random? rnd;
             public Simulator()
             {

@@ -26,7 +26,7 @@ namespace DartFormulaAI
             sim.biasAngleDeg *= (1.0 - improvementRate * temp);
 
             // Slight gradual increase in simulation accuracy (10-point scale)
-            sim.SimulationAccuracy = Math.Min(10, sim.SimulationAccuracy + (int)(0.5 * temp));
+            sim.SimulationAccuracy = Math.Min(10, sim.SimulationAccuracy + 0.5 * temp);
 
             // --- Randomness for new practice sessions ---
             // Introduce small variation for simulated "sessions"

@@ -533,7 +533,7 @@ namespace DartFormulaAI
             if (comboBox2.Items.Count > 0 && comboBox2.SelectedIndex > -1)
             {
                 // Create color dialog preset with the current color
-                ColorDialog colorDialog1 = new ColorDialog();
+                using ColorDialog colorDialog1 = new ColorDialog();
                 int index = comboBox2.SelectedIndex;
                 // These cases must follow the order in which comboBox2's items are added in Load.
                 switch (index)

@@ -33,8 +33,8 @@ namespace DartFormulaAI
             {
                 _data = value;
                 // Reset before scanning so a previous data set cannot raise the axis. Only the
-                // five band keys count toward MaxY.
-                MaxY = Int32.MinValue;
+                // five band keys count toward MaxY, which stays 0 while no band has a count.
+                MaxY = 0;
                 int val;
                 int[] lines = { 100, 120, 140, 160, 180 };
                 foreach (var item in _data)
@@ -84,7 +84,7 @@ namespace DartFormulaAI
             _chart.MouseClick += (s, d) =>
             {
                 var hit = _chart.HitTest(d.X, d.Y);
-                if (hit.ChartElementType == ChartElementType.LegendHeader && hit.Series != null)
+                if (hit.ChartElementType == ChartElementType.LegendItem && hit.Series != null)
                 {
                     // Series are named after the player key in UpdateChart, so the series name is
                     // the player name used to store the colour.
@@ -185,21 +185,21 @@ namespace DartFormulaAI
                 };
 
                 _chart.Series.Add(s);
-                // MaxY is reused here as the largest count of the current player, so it holds that
-                // player's value after the loop.
-                MaxY = 0;
+                // The largest count of the current player; MaxY keeps the maximum over all
+                // players for the axis of the next redraw.
+                int playerMaxY = 0;
                 foreach (var (x, y) in p)
                 {
                     // X is the band score itself, so columns fall on 100..180 of the fixed axis.
                     s.Points.AddXY(x, y);
-                    if (y > MaxY) MaxY = y;
+                    if (y > playerMaxY) playerMaxY = y;
                 }
                 // A player whose counts are all zero gets no value labels, so no row of "0"
                 // captions appears over the empty columns.
-                if (MaxY == 0) s.IsValueShownAsLabel = false;
+                if (playerMaxY == 0) s.IsValueShownAsLabel = false;
             }
-            // Each call raises the leg number shown in the title. Leg sets the starting value.
-            this.Text = $"High scores {n++} Leg";
+            // The title shows the leg number that Leg set; a redraw does not change it.
+            this.Text = $"High scores {n} Leg";
             this.Refresh();
         }
 

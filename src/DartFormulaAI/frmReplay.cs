@@ -27,6 +27,7 @@ namespace DartFormulaAI
             InitializeComponent();
             _Replayman.SetReplay(histPlayerB, info, true, false);
             this.gameInfo = info;
+            histPlayersB = histPlayerB;
 
             _NumberOfGames = numberOfGames;
             _currentGameN = 1;
@@ -57,14 +58,14 @@ namespace DartFormulaAI
                 }
             }
 
-            // Stays null for the game passed to the constructor and is set only once another game
-            // is loaded. The winner is the player with the most legs, and ties go to the lower
-            // total. First is safe because both loaders check Count > 0.
+            // Holds the players of the game being replayed. The winner is the player with the most
+            // legs, and ties go to the lower remaining score. First is safe because the form opens
+            // only for a game with players and both loaders check Count > 0.
             if (histPlayersB != null)
             {
                 _winnerName = histPlayersB
                     .OrderByDescending(p => p.Leg)
-                    .ThenBy(p => p.Total)
+                    .ThenBy(p => p.Score)
                     .First().Name;
             }
 
@@ -89,7 +90,7 @@ namespace DartFormulaAI
 
             ShowCurrentVisit();
         }
-        private void ShowCurrentVisit()
+        private void ShowCurrentVisit(int step = 1)
         {
             if (_replay == null || _replay.Count == 0) return;
 
@@ -101,13 +102,14 @@ namespace DartFormulaAI
 
             // Spielerprüfung: alle "Game over!" hintereinander
             bool allGameOver = currentVisitSteps.All(p => p.Throws == "Game over!");
-            // Visits where every player shows "Game over!" are skipped forward. The bound stops at
-            // _maxVisit, so the last visit is always shown. A visit with no steps also counts as
-            // all game over, because All is true on an empty list.
-            if (allGameOver && _currentVisit < _maxVisit)
+            // Visits where every player shows "Game over!" are skipped in the direction of the step,
+            // forward unless stepping back. The bounds stop at the first and last visit, so those
+            // are always shown. A visit with no steps also counts as all game over, because All is
+            // true on an empty list.
+            if (allGameOver && _currentVisit + step >= 1 && _currentVisit + step <= _maxVisit)
             {
-                _currentVisit++;
-                ShowCurrentVisit(); // direkt nächste Visit zeigen
+                _currentVisit += step;
+                ShowCurrentVisit(step); // direkt nächste Visit zeigen
                 return;
             }
 
@@ -203,7 +205,7 @@ namespace DartFormulaAI
             if (_currentVisit > 1)
             {
                 _currentVisit--;
-                ShowCurrentVisit();
+                ShowCurrentVisit(-1);
             }
             else
             {
@@ -260,8 +262,10 @@ namespace DartFormulaAI
                 }
             }
 
-            var replayItem = gridReplay.Rows[e.RowIndex].DataBoundItem as PlayerBInfo;
-            if (replayItem != null && replayItem.Name == _winnerName)
+            // Rows are added by hand, so the player is read from the name cell, which marks a
+            // finished player with " ***".
+            var replayItem = gridReplay.Rows[e.RowIndex].Cells["PlayerName"].Value as string;
+            if (replayItem != null && (replayItem == _winnerName || replayItem == _winnerName + " ***"))
             {
                 gridReplay.Rows[e.RowIndex].DefaultCellStyle.BackColor = Color.LightGoldenrodYellow;
                 gridReplay.Rows[e.RowIndex].DefaultCellStyle.Font = new Font("Segoe UI", 14, FontStyle.Bold);

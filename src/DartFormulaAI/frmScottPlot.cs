@@ -438,9 +438,10 @@ namespace DartFormulaAI
                     button1.PerformClick();
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // ignore
+                MessageBox.Show($"Error plotting the chart: {ex.Message}", "Dart 2026", MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
             }
 
             // Runs outside the try, so the list is refreshed even when plotting stopped partway.

@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
-    public enum SeriesChartType { Point, FastPoint, Bubble, Line, StepLine, FastLine, Bar, Column, StackedArea, Range, SplineRange, RangeBar, RangeColumn, Radar, Polar, ErrorBar, Pie, Doughnut, Funnel, Pyramid, Candlestick }
+    public enum SeriesChartType { Point, FastPoint, Bubble, Line, StepLine, FastLine, Bar, Column, StackedArea, Range, Spline, RangeBar, RangeColumn, Radar, Polar, ErrorBar, Pie, Doughnut, Funnel, Pyramid, Candlestick }
     public enum MarkerStyle { None, Square, Circle }
     public enum ChartDashStyle { NotSet, Dash, Dot, Solid }
     public enum Docking { Top, Right, Bottom, Left }

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using DartFormulaAI;
 
@@ -29,6 +30,41 @@ namespace DartFormulaAI.Tests
             Assert.Equal(new double[] { 26, 45, 85 }, Values(chart.Series["Ben"]));
             form.AddWinnerScore("Ann", 60);
             Assert.Equal(new double[] { 1, 2, 3, 3, 4 }, chart.Series["Ann"].Points.Select(p => p.XValue));
+        });
+
+        [Fact]
+        public void Throws_chart_keeps_the_bust_and_winner_points()
+        {
+            OnForm(async form =>
+            {
+                var game = form.StartMatch(new List<(string, bool, int)> { ("Ann", false, 7), ("Ben", false, 7) });
+                game.ChartExtraBEnabled = true;
+                await Throw(form, "T20", "T20", "T20", "S1", "S1", "S1", "T20", "T20", "T20", "S1", "S1", "S1", "T20", "T20", "T20", "S1");
+                var chart = Application.OpenForms.OfType<ChartPS2>().Single().Controls.OfType<Panel>().Single().Controls.OfType<Chart>().Single();
+                Assert.Equal(new double[] { 1, 2, 3, 4, 5, 6, 6, 6, 6 }, chart.Series["Ann"].Points.Select(p => p.XValue));
+                Assert.Equal("Bust!", chart.Series["Ann"].Points[7].Label);
+                await Throw(form, "S1", "S1", "T20", "T19", "D12");
+                Assert.Equal("Winner!", chart.Series["Ann"].Points.Last().Label);
+            });
+        }
+
+        [Fact]
+        public void High_visits_chart_axis_fits_the_tallest_column() => OnUi(() =>
+        {
+            var form = new frmChartVisitHights
+            {
+                Data = new Dictionary<string, Dictionary<int, int>> { ["Ann"] = new Dictionary<int, int> { [100] = 30 }, ["Ben"] = new Dictionary<int, int> { [100] = 2 } }
+            };
+            form.Show();
+            var axis = form.Controls.OfType<Panel>().Single().Controls.OfType<Chart>().Single().ChartAreas["MainArea"].AxisY;
+            form.UpdateChart();
+            form.UpdateChart();
+            Assert.Equal(35, axis.Maximum);
+            form.Data = new Dictionary<string, Dictionary<int, int>> { ["Ann"] = new Dictionary<int, int>() };
+            form.UpdateChart();
+            Assert.Equal(5, axis.Maximum);
+            form.Close();
+            return Task.CompletedTask;
         });
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using DartFormulaAI;
 
 namespace DartFormulaAI.Tests
@@ -47,6 +48,30 @@ namespace DartFormulaAI.Tests
             Assert.Contains("S1", landed);
             Assert.Contains("S5", landed);
             Assert.Throws<ArgumentException>(() => ThrowSimulator.SimulateThrow("X9", 0, 0, 0, rnd));
+
+            var sim = new Player("Sim", true, 7).Sim;
+            PlayerTraining.PlayGame(ref sim, 0, false);
+            Assert.Equal(7.5, sim.SimulationAccuracy);
+        }
+
+        [Fact]
+        public void Commentary_ranks_tied_players_together()
+        {
+            var scores = new Dictionary<string, int> { ["Ann"] = 180, ["Ben"] = 180, ["Cid"] = 60 };
+            var throws = new List<string> { "T20", "T20", "T20" };
+            Assert.EndsWith("and is tied for first place with Ann at 180 points.", CommentaryMaker.GenerateThrowCommentary("Ben", throws, scores));
+            Assert.EndsWith("and is in 3rd place.", CommentaryMaker.GenerateThrowCommentary("Cid", throws, scores));
+        }
+
+        [Fact]
+        public void Player_rows_sort_scores_and_totals_as_numbers()
+        {
+            var low = new ListViewItem(new[] { "Ann", "67", "T20, S5, D1", "67", "" });
+            var high = new ListViewItem(new[] { "Ben", "100", "T20, D20, 0", "100", "" });
+            Assert.True(new MyListViewComparer(1, SortOrder.Ascending).Compare(low, high) < 0);
+            Assert.True(new MyListViewComparer(3, SortOrder.Ascending).Compare(low, high) < 0);
+            Assert.True(new MyListViewComparer(3, SortOrder.Descending).Compare(low, high) > 0);
+            Assert.True(new MyListViewComparer(1, SortOrder.Ascending).CompareTo(new MyListViewComparer(3, SortOrder.Ascending)) < 0);
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System.Data.SQLite;
+using System.Windows.Forms;
 using DartFormulaAI;
 
 namespace DartFormulaAI.Tests
@@ -27,6 +29,7 @@ namespace DartFormulaAI.Tests
             SaveTwoMatches();
             Assert.Equal(new[] { 5, 4, 3, 2, 1 }, GameHistory.GetGamesE().Select(g => g.Index));
             Assert.Equal(new[] { 4, 3, 2 }, GameHistory.GetGamesE(2, 4).Select(g => g.Index));
+            Assert.Equal(new[] { 4, 3, 2 }, GameHistory.GetGamesOld(2, 4).Select(g => g.Index));
             Assert.Equal(new[] { 2, 3, 4 }, GameHistory.GetGamesE(4, 2).Select(g => g.Index));
             Assert.Equal(new[] { 5, 4 }, GameHistory.GetGamesE(4).Select(g => g.Index));
             Assert.Equal(new[] { 5, 4 }, GameHistory.GetGamesE(defaultLimit: 2).Select(g => g.Index));
@@ -48,6 +51,19 @@ namespace DartFormulaAI.Tests
             Assert.Equal((0, "T20, T19, D12"), (last["Ben"].Total, last["Ben"].LastVisitThrows));
             Assert.Equal("Game over!", last["Ann"].LastVisitThrows);
             Assert.False(replay.Next());
+
+            OnUi(() =>
+            {
+                var form = new frmReplay(players, info, 1);
+                form.Show();
+                var rows = form.Controls.Find("gridReplay", true).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>();
+                // Reading a formatted value runs the grid's cell formatting, which marks the winner's row.
+                var colours = rows.ToDictionary(r => (string)r.Cells["PlayerName"].Value, r => r.Cells[0].FormattedValue != null ? r.DefaultCellStyle.BackColor : default);
+                Assert.Equal(System.Drawing.Color.LightGoldenrodYellow, colours["Ben"]);
+                Assert.NotEqual(System.Drawing.Color.LightGoldenrodYellow, colours["Ann"]);
+                form.Close();
+                return Task.CompletedTask;
+            });
         }
 
         [Fact]
@@ -72,6 +88,16 @@ namespace DartFormulaAI.Tests
             var (throws, gameType) = GameRepository.GetGamePlayThrowsB(3, "ben");
             Assert.Equal("501 First to 2", gameType);
             Assert.Equal(Singles, throws.Select(t => t.Th));
+
+            using (var conn = new SQLiteConnection("Data Source=MyDart.db;Version=3;"))
+            {
+                conn.Open();
+                var storage = new GameThrowStorage(conn);
+                storage.XSaveThrows(9, "Cid", new List<(string, bool)> { ("T20", true), ("S5", false), ("D10", true), ("S1", true) });
+                Assert.Equal(new[] { "T20", "S5", "D10", "S1" }, storage.LoadGamePlayThrows(9, "Cid").Select(t => t.Th));
+                Assert.Equal(new[] { "T20 S5# D10", "S1" }, storage.LoadVisits(9, "Cid").Select(v => string.Join(" ", v)));
+                Assert.Equal(new[] { "S1 S1 S1", "S1 S1 S1" }, storage.LoadVisits(3, "Ben").Select(v => string.Join(" ", v)));
+            }
         }
 
         [Fact]
@@ -85,17 +111,21 @@ namespace DartFormulaAI.Tests
             var charts = GameRepository.GetChartsForGame(2);
             Assert.Equal(new[] { "After Leg 1", "Mine", "After Leg 3" }, charts.Select(c => c.chartName));
             Assert.Equal(new[] { 0, 1 }, charts[1].DataJson["Ben"]);
+            Assert.Equal(new[] { 1, 1 }, GameRepository.GetChartData(2)["Ann"]);
             Assert.Empty(GameRepository.GetChartsForGame(1));
         }
 
         [Fact]
         public void Series_run_from_a_first_leg_to_the_next_final()
         {
-            var legs = new List<GameRecord> { Leg(1, "WIN First", "Ann"), Leg(2, "WIN after", "Ben"), Leg(3, "WIN Final", "Cid"),
-                Leg(4, "WIN First", "Ann"), Leg(5, "WIN Final", "Ben") };
-            new GameSerieChecker().CheckGameSerie(legs);
-            Assert.Equal(new[] { 3, -1, -1, 5, -1 }, legs.Select(l => l.GameEndID));
-            Assert.Equal(new[] { "Cid", "Ben", "Cid", "Ben", "Ben" }, legs.Select(l => l.Name));
+            foreach (var check in new Action<List<GameRecord>>[] { new GameSerieChecker().CheckGameSerie, new GameSerieChecker().BCheckGameSerie })
+            {
+                var legs = new List<GameRecord> { Leg(1, "WIN First", "Ann"), Leg(2, "WIN after", "Ben"), Leg(3, "WIN Final", "Cid"),
+                    Leg(4, "WIN First", "Ann"), Leg(5, "WIN Final", "Ben") };
+                check(legs);
+                Assert.Equal(new[] { 3, -1, -1, 5, -1 }, legs.Select(l => l.GameEndID));
+                Assert.Equal(new[] { "Cid", "Ben", "Cid", "Ben", "Ben" }, legs.Select(l => l.Name));
+            }
 
             var unfinished = new List<GameRecord> { Leg(1, "WIN First", "Ann"), Leg(2, "WIN after", "Ann"),
                 Leg(3, "WIN First", "Ben"), Leg(4, "WIN after", "Ben"), Leg(5, "WIN Final", "Ben") };
@@ -116,6 +146,9 @@ namespace DartFormulaAI.Tests
             Assert.Equal(new[] { 0, 1, 1 }, stats["Ben"].WonLegs);
             Assert.Equal(2, stats["Ann"].FirstToN);
             Assert.Equal(new[] { 1, 2 }, GameRepository.GetPlayerStatsData(4).Single(s => s.PlayerName == "Ben").WonLegs);
+            // A match without its final leg yet runs on to the last saved leg.
+            SaveLeg("WIN First", 1, NewPlayer("Cid", 0, 1, NineDarts), NewPlayer("Ann", 495, 0, Singles));
+            Assert.Equal(new[] { 1 }, GameRepository.GetPlayerStatsData(6).Single(s => s.PlayerName == "Cid").WonLegs);
         }
 
         [Fact]

@@ -24,6 +24,29 @@ namespace DartFormulaAI.Tests
         }
 
         [Fact]
+        public void The_scoreboard_ranks_an_added_player_and_scrolls_by_itself()
+        {
+            OnForm(async form =>
+            {
+                form.StartMatch(new List<(string, bool, int)> { ("Ann", false, 7), ("Ben", false, 7) });
+                var labels = DartGameDisplay.ScoreBoardLabels;
+                await DartGameDisplay.AddUpdate("Cid", 501, "", 0, "", 0);
+                DartGameDisplay.ShowScoreboardFromPlayer(new Player("Cid", 0));
+                Assert.StartsWith("[  1] Cid", labels[2].Text);
+
+                DartGameDisplay.StartAutoScroll(50);
+                await Task.Delay(400);
+                DartGameDisplay.StopAutoScroll();
+                Assert.StartsWith("Ann", labels[0].Text);
+
+                DartGameDisplay.StartSmoothScroll(50);
+                await Task.Delay(400);
+                DartGameDisplay.StopSmoothScroll();
+                Assert.Equal(System.Drawing.Color.LimeGreen, labels[0].ForeColor);
+            });
+        }
+
+        [Fact]
         public void A_visit_ends_after_three_darts_and_the_next_player_starts_fresh()
         {
             OnForm(async form =>
@@ -65,7 +88,8 @@ namespace DartFormulaAI.Tests
                 await Throw(form, "S1", "S1", "S1", "S20");
                 Assert.Equal((20, 0), (game.Players[0].Score, game.Players[0].WonLegs));
                 await Throw(form, "S1", "S1", "S1", "D10");
-                await Until(() => GameHistory.GetGamesE().Count == 1);
+                // The finishing dart returns only once the leg is saved.
+                Assert.Single(GameHistory.GetGamesE());
                 Assert.Equal(1, game.Players[0].WonLegs);
                 Assert.Equal(("Ann", "D10"), GameRepository.LoadGamesFromDatabase().Single());
             });

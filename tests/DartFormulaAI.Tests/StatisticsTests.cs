@@ -22,7 +22,9 @@ namespace DartFormulaAI.Tests
             var busts = GameRepository.GetBustStats().ToDictionary(b => b.PlayerName);
             Assert.Equal((9, 0), (busts["Ann"].TotalThrows, busts["Ann"].FailedThrows));
             Assert.Equal((9, 3), (busts["Ben"].TotalThrows, busts["Ben"].FailedThrows));
-            Assert.Equal(11.111, busts["Ben"].SuccessRate, 3);
+            Assert.Equal(88.889, busts["Ben"].SuccessRate, 3);
+            Assert.Equal(100.0, busts["Ann"].SuccessRate);
+            Assert.Equal(new[] { ("Ben", 1) }, GameRepository.GetBusts("Ben"));
 
             var stats = GameRepository.GetExPlayerBusts().ToDictionary(b => b.PlayerName);
             Assert.Equal((1, 1, 100.0), (stats["Ann"].Wins, stats["Ann"].Games, stats["Ann"].WinPersentage));
