@@ -18,7 +18,6 @@ namespace DartFormulaAI
         private static readonly List<Segment> Segments;
 
 
-        // C# static constructor
         static CheckoutHelper()
         {
             // 63 segments in the order S, D, T for each number 1..20, then SB, DB and 0. The loops

@@ -115,21 +115,21 @@ namespace DartFormulaAI
                     // Find the end of the sequence
                     int currentIndex = i + 1;
 
-                    // 1) Skip all WIN After games
+                    // Skip all WIN After games
                     while (currentIndex < serie.Count && serie[currentIndex].Notes.IndexOf(WinAfter, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         currentIndex++;
                     }
 
-                    // 2) Now we should be at the WIN Final
+                    // Now we should be at the WIN Final
                     if (currentIndex < serie.Count && serie[currentIndex].Notes.IndexOf(WinFinal, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         // This is a complete sequence.
 
-                        // 3) Update the GameEndID of the FIRST game to point to the LAST game
+                        // Update the GameEndID of the FIRST game to point to the LAST game
                         serie[first].GameEndID = serie[currentIndex].GameId;
 
-                        // 4) Update the Name of the FIRST game to the Name of the LAST game
+                        // Update the Name of the FIRST game to the Name of the LAST game
                         serie[first].Name = serie[currentIndex].Name;
                         
                         // Scanning resumes after the final game, so one game never belongs to two
@@ -138,7 +138,7 @@ namespace DartFormulaAI
                         currentIndex++; // Move beyond the sequence
                     }
 
-                    // 5) Update 'i' to the new starting position for the next iteration
+                    // Update 'i' to the new starting position for the next iteration
                     i = currentIndex;
                 }
                 else

@@ -88,11 +88,11 @@ namespace DartFormulaAI
             if (_currentvisit < _MaxVisits)
             {
                 _currentvisit++;
-                return true;                    // ← move forward one visit
+                return true;
             }
 
             // No more visits – stay where we are
-            return false;                       // ← signal no movement
+            return false;
         }
 
 
@@ -167,22 +167,16 @@ namespace DartFormulaAI
                 } 
                 else if(player.Throws.Count > throwsToConsider)
                 {
-                    // --------------------------------------------------------------
-                    // 1️⃣  Take the *individual* throws that belong to the requested visit
-                    // --------------------------------------------------------------
+                    // The individual throws that belong to the requested visit
                     var thisVisitThrows = player.Throws
                                               .Skip(throwsToConsider)   // grab the block of 3 throws
                                               .Take(3)                  // just those three
                                               .ToList();
 
-                    // --------------------------------------------------------------
-                    // 2️⃣  Run the same per‑throw scoring logic you use for “Last visit”
-                    // --------------------------------------------------------------
+                    // The same per-throw scoring as for the last visit
                     int visitScore = EnumerableExtensions.ComputeTotalScoreFromThrows(thisVisitThrows);
 
-                    // --------------------------------------------------------------
-                    // 3️⃣ Build the PlayerBInfo with the correct numbers
-                    // --------------------------------------------------------------
+                    // The PlayerBInfo with the numbers of this visit
                     var newPlayerB = new PlayerBInfo
                     {
                         Name = player.Name,
@@ -199,13 +193,11 @@ namespace DartFormulaAI
                         CheckOut = checkout,
                         Avg = ComputeAvgAtVisit(player, _currentvisit),
 
-                        // **Key part** – the true remaining total at this visit
+                        // The remaining total at this visit
                         Total = currentTotal - visitScore
                     };
 
-                    // --------------------------------------------------------------
-                    // 4️⃣  Add to the list that will be handed back to the UI
-                    // --------------------------------------------------------------
+                    // Added to the list that is handed back to the UI
                     result.Add(newPlayerB);
                 }
                 else

@@ -4,7 +4,7 @@ namespace DartFormulaAI
 {
     public class ScoreFetcher
     {
-        // the file name you've been using
+        // The database file, relative to the working directory
         const string DbFile = "MyDart.db";
 
         /// <summary>

@@ -266,7 +266,7 @@ namespace DartFormulaAI
             }
         }
 
-        public Dictionary<string, List<int>> ChartData // New setter method
+        public Dictionary<string, List<int>> ChartData
         {
             set
             {
@@ -308,7 +308,7 @@ namespace DartFormulaAI
         }
 
 
-        public void UpdateStat(Dictionary<string, int> data)  // New setter method
+        public void UpdateStat(Dictionary<string, int> data)
         {
         }
 
