@@ -55,7 +55,7 @@ namespace DartFormulaAI
 
 
 
-            string LeaderListC = FormatPlayerList(FirstPlayers);
+            string leaderList = FormatPlayerList(FirstPlayers);
 
             string output = $"Switching to {currentPlayer}... throws: {scoreText} and got {currentScore}";
 
@@ -66,7 +66,7 @@ namespace DartFormulaAI
             }
             else if (rank == 1 && FirstPlayers.Count > 0)
             {
-                output += $" and is tied for first place with {LeaderListC} at {topScore} points.";
+                output += $" and is tied for first place with {leaderList} at {topScore} points.";
             }
             else
             {

@@ -36,7 +36,7 @@ namespace DartFormulaAI
         private int _GameType = 501;
         public string WinnerName { get; set; } = string.Empty;
         internal Player player_data = new Player("data", 0);
-        private Dictionary<string, List<int>> _pcd;
+        private Dictionary<string, List<int>> _psChartData;
 
         public DartGame(Form owner, int GameVar, List<string> playNames, Player currPlayer)
         {
@@ -93,8 +93,8 @@ namespace DartFormulaAI
 
         public bool CheckoutWithDouble { get; set; }
 
-        internal bool ChartExtraAEnabled { get; set; }
-        internal bool ChartExtraBEnabled { get; set; }
+        internal bool ChartVisitRoundsEnabled { get; set; }
+        internal bool ChartVisitThrowsEnabled { get; set; }
         internal bool _chartPEnabled { get; set; } = false;
         internal bool _chartfrmEnabled { get; set; } = false;
         internal bool _scottplotEnabled { get; set; } = false;
@@ -132,7 +132,7 @@ namespace DartFormulaAI
             gameScores.Clear();
             gameAccuScores.Clear();
             Visit = 1;
-            _pcd = null;
+            _psChartData = null;
 
             if (player_data != null)
             {
@@ -208,16 +208,16 @@ namespace DartFormulaAI
             {
                 _Visit += 1;
 
-                if (ChartExtraAEnabled)
+                if (ChartVisitRoundsEnabled)
                 {
-                    // The chart receives a copy so later appends to _pcd do not change data it
-                    // already holds.
+                    // The chart receives a copy so later appends to _psChartData do not change data
+                    // it already holds.
                     var d = DeepCopyHelper.Deep2Copy(GetPSChart()) ?? new Dictionary<string, List<int>>();
                     ShowPChart(d);
                 }
             }
 
-            if (ChartExtraBEnabled)
+            if (ChartVisitThrowsEnabled)
             {
                 player_data.Name = CurrentPlayer.Name;
                 player_data.CurrentVisitScore = 0;
@@ -531,7 +531,7 @@ namespace DartFormulaAI
                         _pschart.AddWinnerScore(CurrentPlayer.Name, CurrentPlayer.CurrentVisitScore);
                     }
 
-                    if (ChartExtraBEnabled)
+                    if (ChartVisitThrowsEnabled)
                     {
                         player_data.Throws = CurrentPlayer.Throws.ToList();
                         ShowChartPS2(player_data, false, true);
@@ -558,7 +558,7 @@ namespace DartFormulaAI
                 else
                 {
                     CurrentPlayer.TryThrow = "#";
-                    if (ChartExtraBEnabled)
+                    if (ChartVisitThrowsEnabled)
                     {
                         player_data.Throws = new List<ThrowRecord> { new ThrowRecord(s, false) };
                         ShowChartPS2(player_data, false, false);
@@ -575,7 +575,7 @@ namespace DartFormulaAI
                     )
             {
                 CurrentPlayer.TryThrow = "#";
-                if (ChartExtraBEnabled)
+                if (ChartVisitThrowsEnabled)
                 {
                     player_data.Throws = new List<ThrowRecord> { new ThrowRecord(s, false) };
                     ShowChartPS2(player_data, false, false);
@@ -601,7 +601,7 @@ namespace DartFormulaAI
 
                 CurrentPlayer.Throws.Add(new ThrowRecord(s, true));
 
-                if (ChartExtraBEnabled)
+                if (ChartVisitThrowsEnabled)
                 {
                     player_data.Throws = CurrentPlayer.Throws.ToList();
                     // True only for the first counted dart of a visit, which tells the chart to
@@ -624,16 +624,16 @@ namespace DartFormulaAI
             }
         }
 
-        internal static async Task fd(Task t)
+        internal static async Task ObserveFaults(Task t)
         {
             try { await t.ConfigureAwait(false); }
             catch (Exception ex) { Console.WriteLine($"Unhandled exception in fire-and-forget task: {ex}"); }
         }
         /// <summary>
-        /// The task is observed by fd so its exceptions are written to the console rather than
-        /// lost.
+        /// The task is observed by ObserveFaults so its exceptions are written to the console
+        /// rather than lost.
         /// </summary>
-        public static void FireAndForget(Task task) => fd(task);
+        public static void FireAndForget(Task task) => ObserveFaults(task);
 
         private async Task PrepareNextLeg()
         {
@@ -811,17 +811,17 @@ namespace DartFormulaAI
 
         private Dictionary<string, List<int>> GetPSChart()
         {
-            if (_pcd == null)
+            if (_psChartData == null)
             {
-                _pcd = new Dictionary<string, List<int>>();
+                _psChartData = new Dictionary<string, List<int>>();
             }
 
             foreach (var player in Players)
             {
-                if (!_pcd.TryGetValue(player.Name, out var list))
+                if (!_psChartData.TryGetValue(player.Name, out var list))
                 {
                     list = new List<int>();
-                    _pcd[player.Name] = list;
+                    _psChartData[player.Name] = list;
                 }
 
                 // Each call appends every player's current visit score, so each list grows by one
@@ -829,7 +829,7 @@ namespace DartFormulaAI
                 list.Add(player.CurrentVisitScore);
             }
 
-            return _pcd;
+            return _psChartData;
         }
 
         private void ShowPChart(Dictionary<string, List<int>> dt, int? v = null)

@@ -67,7 +67,7 @@ namespace DartFormulaAI
         /// </summary>
         private const int _idleThreshold = 5;
 
-        public static bool Finnish { get; set; } = false;
+        public static bool Finished { get; set; } = false;
 
         private static CancellationTokenSource _scoreboardCts;
         /// <summary>
@@ -95,7 +95,7 @@ namespace DartFormulaAI
         /// and the next higher value takes the next number. For example, [0, 40, 40, 101] gives [1,
         /// 2, 2, 3]. A null or empty list gives an empty list.
         /// </summary>
-        private static List<int> TesA<T>(List<T> obs) where T : IComparable<T>
+        private static List<int> DenseRanks<T>(List<T> obs) where T : IComparable<T>
         {
             List<int> res = new List<int>();
             if (obs == null || obs.Count == 0)
@@ -501,8 +501,8 @@ namespace DartFormulaAI
             {
                 if (i < visiblePlayers.Count)
                 {
-                    int love = _namelength + 1;
-                    string name = visiblePlayers[i]?.Name.PadRight(love) ?? "";
+                    int nameWidth = _namelength + 1;
+                    string name = visiblePlayers[i]?.Name.PadRight(nameWidth) ?? "";
                     string score = visiblePlayers[i]?.Score.ToString().PadLeft(4) ?? "0";
                     string visitSum = visiblePlayers[i]?.VisitSum.ToString().PadLeft(4) ?? "";
                     string throws = visiblePlayers[i]?.Throws.PadRight(20) ?? "";
@@ -600,14 +600,14 @@ namespace DartFormulaAI
                     if (df.Name == selectedName)
                     {
                         // A score of 0 means this player checked out. The win colours, the sound
-                        // and `Finnish` are applied on every redraw while the selected player
+                        // and `Finished` are applied on every redraw while the selected player
                         // stays at 0.
                         if (df.Score == 0)
                         {
                             _scoreboardLabels[i].BackColor = _Colors[SB_WIN_BACK];
                             _scoreboardLabels[i].ForeColor = _Colors[SB_WIN_FORE];
                             PlayScoreSound();
-                            Finnish = true;
+                            Finished = true;
                         }
                         else
                         {
@@ -644,7 +644,7 @@ namespace DartFormulaAI
                         _scoreboardLabels[i].ForeColor = _Colors[SB_WIN_FORE];
                         _scoreboardLabels[i].BackColor = _Colors[SB_WIN_BACK];
                         PlayScoreSound();
-                        Finnish = true;
+                        Finished = true;
                     }
                     else
                     {

@@ -327,8 +327,8 @@ namespace DartFormulaAI
         private void ApplyChartSwitches()
         {
             if (_game == null) return;
-            _game.ChartExtraAEnabled = mnuChartVisitRounds.Checked;
-            _game.ChartExtraBEnabled = mnuChartVisitThrows.Checked;
+            _game.ChartVisitRoundsEnabled = mnuChartVisitRounds.Checked;
+            _game.ChartVisitThrowsEnabled = mnuChartVisitThrows.Checked;
             _game._chartPEnabled = mnuChartRemaining.Checked;
             _game._chartfrmEnabled = mnuChartHighVisits.Checked;
             _game._scottplotEnabled = mnuChartLegProgress.Checked;

@@ -101,23 +101,23 @@ namespace DartFormulaAI
                 ORDER BY Name;", conn);
                 using (checkCommand)
                 {
-                    ds a;
-                    a.reader = checkCommand.ExecuteReader();
-                    using (a.reader)
+                    ReaderHolder holder;
+                    holder.reader = checkCommand.ExecuteReader();
+                    using (holder.reader)
                     {
-                        while (a.reader.Read())
+                        while (holder.reader.Read())
                         {
                             results.Add(new PlayerBusts
                             {
-                                PlayerName = a.reader.IsDBNull(0) ? string.Empty : a.reader.GetString(0),
-                                TotalThrows = Convert.ToInt32(gb(1, ref a)??0),
-                                FailedThrows = Convert.ToInt32(gb(2, ref a)??0),
-                                Wins = Convert.ToInt32(gb(3, ref a)??0),
-                                Games = Convert.ToInt32(gb(4, ref a)??0),
-                                WinPersentage = Convert.ToDouble(gb(5, ref a)??0),
-                                AvgScorePrGame = Convert.ToDouble(gb(6, ref a)??0),
-                                AvgPrRound = Convert.ToDouble(gb(7, ref a)??0),
-                                TotalLegs = Convert.ToDouble(gb(8, ref a)??0)
+                                PlayerName = holder.reader.IsDBNull(0) ? string.Empty : holder.reader.GetString(0),
+                                TotalThrows = Convert.ToInt32(ValueOrNull(1, ref holder)??0),
+                                FailedThrows = Convert.ToInt32(ValueOrNull(2, ref holder)??0),
+                                Wins = Convert.ToInt32(ValueOrNull(3, ref holder)??0),
+                                Games = Convert.ToInt32(ValueOrNull(4, ref holder)??0),
+                                WinPersentage = Convert.ToDouble(ValueOrNull(5, ref holder)??0),
+                                AvgScorePrGame = Convert.ToDouble(ValueOrNull(6, ref holder)??0),
+                                AvgPrRound = Convert.ToDouble(ValueOrNull(7, ref holder)??0),
+                                TotalLegs = Convert.ToDouble(ValueOrNull(8, ref holder)??0)
                             });
                         }
                     }
@@ -1045,18 +1045,18 @@ namespace DartFormulaAI
         /// Returns null for a NULL column so callers can fall back with ??. A negative ordinal also
         /// gives null.
         /// </summary>
-        private static object? gb(int ord, ref ds a)
+        private static object? ValueOrNull(int ord, ref ReaderHolder holder)
         {
             if (ord >= 0)
-                if (!a.reader!.IsDBNull(ord))
-                   return a.reader!.GetValue(ord);
+                if (!holder.reader!.IsDBNull(ord))
+                   return holder.reader!.GetValue(ord);
             return null;
         }
 
         /// <summary>
-        /// Wraps the reader so gb can take it by ref.
+        /// Wraps the reader so ValueOrNull can take it by ref.
         /// </summary>
-        struct ds
+        struct ReaderHolder
         {
             public SQLiteDataReader? reader;
         }

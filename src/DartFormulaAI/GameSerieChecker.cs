@@ -28,7 +28,7 @@ namespace DartFormulaAI
             }
 
             // Find all winning sequences
-            var endIndexes = new List<int>();
+            var firstGameIds = new List<int>();
             int i = 0;
             while (i < serie.Count)
             {
@@ -37,7 +37,7 @@ namespace DartFormulaAI
                 {
                     // Records the first game's own GameId; the later loop finds the final game after
                     // it.
-                    int startIndex = serie[i].GameId;
+                    int firstGameId = serie[i].GameId;
                     int currentIndex = i + 1;
 
                     // Skip over all WIN After games
@@ -50,7 +50,7 @@ namespace DartFormulaAI
                     if (currentIndex <  serie.Count && serie[currentIndex].Notes.IndexOf(WinFinal, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         // This is a complete sequence.
-                        endIndexes.Add(startIndex); // Add the GameId of the first game of the sequence
+                        firstGameIds.Add(firstGameId); // Add the GameId of the first game of the sequence
                         // Move to the game after the winning sequence
                         currentIndex++;
                     }
@@ -64,14 +64,14 @@ namespace DartFormulaAI
             }
 
             // Sort the list of winning track IDs
-            endIndexes.Sort();
+            firstGameIds.Sort();
 
 
             // Now, iterate through the winning sequences and update the corresponding GameRecord
-            foreach (var endIndex in endIndexes)
+            foreach (var firstGameId in firstGameIds)
             {
                 // Find the GameRecord corresponding to the GameId of the first game in the sequence
-                int playStartIndex = serie.FindIndex(g => g.GameId == endIndex);
+                int playStartIndex = serie.FindIndex(g => g.GameId == firstGameId);
 
                 // The final game is the first "WIN Final" game after the first game, since only
                 // "WIN after" games lie between them.

@@ -369,14 +369,14 @@ namespace DartFormulaAI
             _Score -= score;
         }
 
-        public int CurrentVisitScore { get { return _currentLegScore; } set { _currentLegScore = value; } }
+        public int CurrentVisitScore { get { return _currentVisitScore; } set { _currentVisitScore = value; } }
         private int _lastscore;
         public int LastScore { get { return _lastscore; } set { _lastscore = value; } }
         private int _wonLegs = 0;// number of won legs
 
-        private int _maxLegScore;
-        private int _currentLegScore;
-        public int MaxVisitScore { get { return _maxLegScore; } set { _maxLegScore = value; } }
+        private int _maxVisitScore;
+        private int _currentVisitScore;
+        public int MaxVisitScore { get { return _maxVisitScore; } set { _maxVisitScore = value; } }
 
         //wins statistics
         public int WonLegs { get { return _wonLegs; } set { _wonLegs = value; } }
@@ -422,9 +422,9 @@ namespace DartFormulaAI
 
         private void RecordHitArray(string rawScore)
         {
-            int pipe = HitsArrayGetIndex(rawScore);
-            if (pipe < 0) return; // nothing to register
-            hitCountsArray[pipe]++;
+            int index = HitsArrayGetIndex(rawScore);
+            if (index < 0) return; // nothing to register
+            hitCountsArray[index]++;
         }
 
         public int GetHitCount(string rawScore)

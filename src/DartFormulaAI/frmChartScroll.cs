@@ -258,20 +258,20 @@ namespace DartFormulaAI
             {
                 // HitTest reports the series that owns the clicked point, and the series name is
                 // the player name.
-                var point = hitTestResult.Series;
+                var series = hitTestResult.Series;
 
                 if (e.Button == MouseButtons.Right) //MouseButtons.Right
                 {
-                    // Show color picker to change the color of the point
+                    // Show color picker to change the color of the series
                     using (ColorDialog colorDialog = new ColorDialog())
                     {
-                        colorDialog.Color = point.Color;
+                        colorDialog.Color = series.Color;
 
                         if (colorDialog.ShowDialog() == DialogResult.OK)
                         {
                             // Change color for all series with the same name
-                            PlayerColorManager.SetColorForPlayer(point.Name, colorDialog.Color);
-                            SetSeriesColor(point.Name, colorDialog.Color);                          
+                            PlayerColorManager.SetColorForPlayer(series.Name, colorDialog.Color);
+                            SetSeriesColor(series.Name, colorDialog.Color);                          
                         }
                     }
                 }
@@ -284,7 +284,7 @@ namespace DartFormulaAI
                     isProgramSelection = true;
                     foreach (ListViewItem item in lstView.Items)
                     {
-                        if (item.Text == point.Name)
+                        if (item.Text == series.Name)
                         {
                             item.Selected = true;
                             item.EnsureVisible();
@@ -299,10 +299,10 @@ namespace DartFormulaAI
                             dp.BorderColor = lastclickedseriecolor;
                         }
                     }
-                    lastclickedserie = point;
-                    lastclickedserieborderwidth = chart1.Series[point.Name].BorderWidth;
-                    lastclickedseriecolor = chart1.Series[point.Name].BorderColor;
-                    foreach (DataPoint dp in chart1.Series[point.Name].Points)
+                    lastclickedserie = series;
+                    lastclickedserieborderwidth = chart1.Series[series.Name].BorderWidth;
+                    lastclickedseriecolor = chart1.Series[series.Name].BorderColor;
+                    foreach (DataPoint dp in chart1.Series[series.Name].Points)
                     {
                         dp.BorderWidth = 5; // Make the border of markers thicker when selected
                         dp.BorderColor = Color.Black; // Add a contrasting border to the markers

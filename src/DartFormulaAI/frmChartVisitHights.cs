@@ -13,7 +13,7 @@ namespace DartFormulaAI
         private Dictionary<string, Dictionary<int, int>> _data;
         private Chart _chart;
         private Color chartBack;
-        private int n = 1;
+        private int _leg = 1;
 
         private int MaxY = Int32.MinValue;
 
@@ -50,7 +50,7 @@ namespace DartFormulaAI
 
         public int Leg
         {
-            set { n = value; }
+            set { _leg = value; }
         }
 
         private void frmChartVisitHights_Load(object sender, EventArgs e)
@@ -60,12 +60,12 @@ namespace DartFormulaAI
             _chart.ChartAreas["MainArea"].BackColor = PlayerColorManager.Get("_AREA_BACK_COLOR", Color.White);
             _chart.BackColor = PlayerColorManager.Get("_CHART_BACK_COLOR", Color.White);
             var chartArea = _chart.ChartAreas["MainArea"];
-            var farea = chartArea.AxisX;
+            var axisX = chartArea.AxisX;
             // Axis 80..200 leaves half a band of margin around the 100..180 columns and their
             // custom labels.
-            farea.Interval = 20;
-            farea.Minimum = 80;
-            farea.Maximum = 200;
+            axisX.Interval = 20;
+            axisX.Minimum = 80;
+            axisX.Maximum = 200;
             chartArea.AxisY.Title = "Hits";
             var font = chartArea.AxisX.TitleFont;
             chartArea.AxisX.TitleFont = new Font(font.FontFamily, font.Size + 2);
@@ -105,19 +105,19 @@ namespace DartFormulaAI
             this.toolStripStatusLabel1.Text = String.Empty;
         }
 
-        private void PlayerColorManager_PlayerColorChanged(string arg1, Color arg2)
+        private void PlayerColorManager_PlayerColorChanged(string key, Color color)
         {
             if ((_data == null) || (_data.Count == 0)) return;
             // Area background needs no series rebuild, so it returns early.
-            if (arg1 == "_AREA_BACK_COLOR")
-            { _chart.ChartAreas["MainArea"].BackColor = arg2; return; }
+            if (key == "_AREA_BACK_COLOR")
+            { _chart.ChartAreas["MainArea"].BackColor = color; return; }
 
-            if (arg1 == "_CHART_BACK_COLOR")
-            { _chart.BackColor = arg2; }
+            if (key == "_CHART_BACK_COLOR")
+            { _chart.BackColor = color; }
 
             // Redraws only when the changed key is a player in the data. Series colours are read
             // from PlayerColorManager only while UpdateChart rebuilds them.
-            if (_data.Any(p => p.Key == arg1) && MaxY != 0) UpdateChart();
+            if (_data.Any(p => p.Key == key) && MaxY != 0) UpdateChart();
         }
 
         public void UpdateChart()
@@ -199,7 +199,7 @@ namespace DartFormulaAI
                 if (playerMaxY == 0) s.IsValueShownAsLabel = false;
             }
             // The title shows the leg number that Leg set; a redraw does not change it.
-            this.Text = $"High scores {n} Leg";
+            this.Text = $"High scores {_leg} Leg";
             this.Refresh();
         }
 

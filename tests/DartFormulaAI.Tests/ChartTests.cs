@@ -38,7 +38,7 @@ namespace DartFormulaAI.Tests
             OnForm(async form =>
             {
                 var game = form.StartMatch(new List<(string, bool, int)> { ("Ann", false, 7), ("Ben", false, 7) });
-                game.ChartExtraBEnabled = true;
+                game.ChartVisitThrowsEnabled = true;
                 await Throw(form, "T20", "T20", "T20", "S1", "S1", "S1", "T20", "T20", "T20", "S1", "S1", "S1", "T20", "T20", "T20", "S1");
                 var chart = Application.OpenForms.OfType<ChartPS2>().Single().Controls.OfType<Panel>().Single().Controls.OfType<Chart>().Single();
                 Assert.Equal(new double[] { 1, 2, 3, 4, 5, 6, 6, 6, 6 }, chart.Series["Ann"].Points.Select(p => p.XValue));
