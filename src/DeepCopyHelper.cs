@@ -28,8 +28,6 @@ public static class DeepCopyHelper
     public static Dictionary<string, RleSequenceBuilder> DeepCopy3(Dictionary<string, RleSequenceBuilder> source)
     {
         // A null source is not rejected here, unlike the generic helpers.
-        Dictionary<string, RleSequenceBuilder> deepCopy3 = JsonSerializer.Deserialize<Dictionary<string, RleSequenceBuilder>>(JsonSerializer.Serialize(source));
-
-        return deepCopy3;
+        return JsonSerializer.Deserialize<Dictionary<string, RleSequenceBuilder>>(JsonSerializer.Serialize(source));
     }
 }

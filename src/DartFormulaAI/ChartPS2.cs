@@ -287,9 +287,7 @@ namespace DartFormulaAI
 
                 foreach (var point in turnPoints)
                 {
-                    int x = point.x;
-                    int y = point.y;
-                    series.Points.AddXY(x, y);
+                    series.Points.AddXY(point.x, point.y);
                 }
 
                 chart1.Series.Add(series);

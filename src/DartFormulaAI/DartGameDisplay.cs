@@ -127,7 +127,7 @@ namespace DartFormulaAI
                  Coll.Sort(delegate (DisplayFields b1, DisplayFields b2) { return Comparer.Default.Compare(b1.Score, b2.Score); });
                  // `_ranks[i]` belongs to `Coll[i]`, so this list has to be rebuilt whenever
                  // `Coll` is reordered or refilled.
-                 _ranks = ((List<int>)Coll.Select(c => c.Score).ToList()).RankByIncrease();
+                 _ranks = Coll.Select(c => c.Score).ToList().RankByIncrease();
 
                 // After sorting, the current player is found by name because their position may
                 // have changed.
@@ -300,7 +300,7 @@ namespace DartFormulaAI
                 // Every player starts a game at GameType with no throws and no legs won.
                 Coll.Add(new DisplayFields(playerName, GameType, "", 0, "", 0));
             }
-            _ranks = ((List<int>)Coll.Select(c => c.Score).ToList()).RankByIncrease();
+            _ranks = Coll.Select(c => c.Score).ToList().RankByIncrease();
         }
         /// <summary>
         /// Displays a visual effect to highlight the winning player (blinking colors on their label).
@@ -419,7 +419,7 @@ namespace DartFormulaAI
                 // A player who is not yet on the board is added with a Leg of 0, and the ranks are
                 // rebuilt so `_ranks` keeps one entry per row.
                 Coll.Add(new DisplayFields { Name = name, Score = score, Throws = throws, VisitSum = vis, Checkout = ckout });
-                _ranks = ((List<int>)Coll.Select(c => c.Score).ToList()).RankByIncrease();
+                _ranks = Coll.Select(c => c.Score).ToList().RankByIncrease();
             }
             // The name column only ever widens, so the row layout stays aligned once a long name
             // has been seen.
@@ -576,9 +576,8 @@ namespace DartFormulaAI
                 // old highlight on screen.
                 foreach (Label lab in _scoreboardLabels)
                 {
-                    Control tt = lab;
-                    tt.Text = string.Empty;
-                    tt.BackColor = Color.Transparent;
+                    lab.Text = string.Empty;
+                    lab.BackColor = Color.Transparent;
                 }
             }
         }
@@ -693,7 +692,7 @@ namespace DartFormulaAI
         public static void ShowScoreboardFromIndex(int startIndex, bool Select = false)
         {
             // Expects at least 8 labels. With fewer, nothing is drawn.
-            if (Coll == null || _scoreboardLabels == null || _scoreboardLabels.Length < 8)
+            if (Coll == null || _scoreboardLabels == null || _scoreboardLabels.Length < _visibleCount)
                 return;
 
             int maxScore = Coll.Max(f => f != null ? f.Score : 0);
@@ -701,11 +700,11 @@ namespace DartFormulaAI
             int correction = 0;
             // When all players fit, the correction makes the rows start from index 0, so the whole
             // field is shown in rank order whatever start index is passed.
-            if (Coll.Count <= 8)
+            if (Coll.Count <= _visibleCount)
             {
                 correction = -startIndex;
             }
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < _visibleCount; i++)
             {
                 int index = (startIndex + i) + correction;
                 // Rows past the end of the collection are blanked and reset to the normal colours

@@ -463,7 +463,7 @@ namespace DartFormulaAI
                 {
                     while (reader.Read())
                     {
-                        long gameId = Convert.ToInt32(reader["GameId"]);
+                        int gameId = Convert.ToInt32(reader["GameId"]);
                         // DatePlayedUTC is written with DateTime.UtcNow in InsertGame and read
                         // back as UTC here.
                         DateTime datePlayed = reader.GetUtcDateTime(reader.GetOrdinal("DatePlayedUTC"));
@@ -474,7 +474,7 @@ namespace DartFormulaAI
                         string winnerName = (string)reader["WinnerName"];
                         int playerCount = Convert.ToInt32(reader["PlayerCount"]);
                         games.Add(new GameRecord(
-                                    (int)gameId,
+                                    gameId,
                                     datePlayed,
                                     gameType,
                                     winnerName,

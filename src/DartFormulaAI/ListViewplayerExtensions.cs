@@ -100,7 +100,7 @@ namespace DartFormulaAI
             listView.Sort();
 
             // Re-select the found item
-            listView.SelectItemByText((string)((Player)pl).Name, true);
+            listView.SelectItemByText(((Player)pl).Name, true);
 
             return true;
         }

@@ -129,12 +129,12 @@ namespace DartFormulaAI
 
             // Zoom in font in main chartarea
             // Increase the font size of the X-axis title by 2 points
-            var xAxis = chart1.ChartAreas["MainArea"];
-            var originalFont = xAxis.AxisX.TitleFont;
+            var mainArea = chart1.ChartAreas["MainArea"];
+            var originalFont = mainArea.AxisX.TitleFont;
             // The +2 is relative to the new area's default font, not the designer's 10.2 pt,
             // because that area was cleared above.
-            xAxis.AxisX.TitleFont = new Font(originalFont.FontFamily, originalFont.Size + 2);
-            xAxis.AxisY.TitleFont = new Font(originalFont.FontFamily, originalFont.Size + 2);
+            mainArea.AxisX.TitleFont = new Font(originalFont.FontFamily, originalFont.Size + 2);
+            mainArea.AxisY.TitleFont = new Font(originalFont.FontFamily, originalFont.Size + 2);
 
             //Second chart area for the chartlistview
             chart1.ChartAreas.Add("ListView");
@@ -366,7 +366,7 @@ namespace DartFormulaAI
 
         private void comboBox1_SelectedIndexChanged(object? sender, EventArgs e)
         {
-            object? selectedValue = ((ComboBox)comboBox1).SelectedValue;
+            object? selectedValue = comboBox1.SelectedValue;
             // Only SeriesChartType values redraw. Events raised while the DataSource and
             // ValueMember are still being bound do nothing.
             if (selectedValue is SeriesChartType selchartType)
@@ -503,7 +503,7 @@ namespace DartFormulaAI
                 // Setting the index may already redraw through SelectedIndexChanged. The explicit
                 // ShowGame below makes sure the chart is drawn either way.
                 comboBox1.SelectedIndex = 0;
-                object? selectedValue = ((ComboBox)comboBox1).SelectedValue;
+                object? selectedValue = comboBox1.SelectedValue;
                 if (selectedValue is SeriesChartType selchartType)
                 {
                     // Safe to use chartType
@@ -517,9 +517,7 @@ namespace DartFormulaAI
 
                     if (sel is SeriesChartType selType)
                     {
-                        SeriesChartType chartType = selType;
-                        // Use chartType
-                        charttype = chartType;
+                        charttype = selType;
                         ShowGame(currentIndex);
                     }
                 }

@@ -250,8 +250,7 @@ namespace DartFormulaAI
             // Opisy buckets
             string[] labels = new string[] { "100's", "120's", "140's", "160's", "180's" };
 
-            var result = string.Join(",  ", labels.Select((label, i) => $"{counter[i]} -- {label} "));
-            return result;
+            return string.Join(",  ", labels.Select((label, i) => $"{counter[i]} -- {label} "));
 
         }
         private int[] DisplayStatusC()

@@ -286,13 +286,11 @@ namespace DartFormulaAI
 
         private void UpdateListView()
         {
-            var rankedPlayers = playerLegWins; // Global dictionary
-
             lstView.BeginUpdate();
             lstView.Items.Clear();
 
             // Ranks by each player's last value, so every list must hold at least one entry.
-            foreach (var kvp in rankedPlayers.OrderByDescending(x => x.Value.Last()))
+            foreach (var kvp in playerLegWins.OrderByDescending(x => x.Value.Last()))
             {
                 var item = new ListViewItem(kvp.Key);
                 item.SubItems.Add(kvp.Value.Last().ToString());
