@@ -35,7 +35,7 @@ namespace DartFormulaAI
         {
             gameVisits.Clear();
 
-            using (var conn = new SQLiteConnection("Data Source=yourdb.sqlite;Version=3;"))
+            using (var conn = new SQLiteConnection("Data Source=MyDart.db;Version=3;"))
             {
                 conn.Open();
 
