@@ -413,8 +413,8 @@ namespace DartFormulaAI
         public static string DeleteGameHist(int gameId)
         {
             #region Delete GamePlayers
-            int num = 0;
-            int num2 = 0;
+            int deletedGames = 0;
+            int deletedPlayers = 0;
             using (SQLiteConnection conn = new SQLiteConnection("Data Source=MyDart.db;Version=3;"))
             {
                 conn.Open();
@@ -423,7 +423,7 @@ namespace DartFormulaAI
                 using (var cmd1 = new SQLiteCommand(sqlDeletePlayers, conn))
                 {
                     cmd1.Parameters.AddWithValue("@gameid", gameId);
-                    num2 = cmd1.ExecuteNonQuery();
+                    deletedPlayers = cmd1.ExecuteNonQuery();
 
                     // The same command object is reused for the second delete, so its parameters
                     // are cleared and added again.
@@ -432,9 +432,9 @@ namespace DartFormulaAI
                     cmd1.Parameters.AddWithValue("@gameid", gameId);
                     cmd1.CommandText = sqlDeletePlayers;
 
-                    num = cmd1.ExecuteNonQuery();
+                    deletedGames = cmd1.ExecuteNonQuery();
                     conn.Close();
-                    return $"Deleted {num} games and {num2} game players from history tables";
+                    return $"Deleted {deletedGames} games and {deletedPlayers} game players from history tables";
                 }
 
             }
@@ -627,13 +627,13 @@ namespace DartFormulaAI
                 cmd.ExecuteNonQuery();
 
                 // Score types 100 to 180 in steps of 20 are seeded with a count of 0.
-                var na = new int[] { 100, 120, 140, 160, 180 };
+                var scoreTypes = new int[] { 100, 120, 140, 160, 180 };
                 for (int n = 0; n < 5; n++)
                 {
                     cmd.CommandText = @"INSERT INTO Scores (PlayerName, score_type, score_count) VAlUES (@name, @typ, @n)";
                     cmd.Parameters.Clear();
                     cmd.Parameters.AddWithValue("@name", p.Name);
-                    cmd.Parameters.AddWithValue("@typ", na[n]);
+                    cmd.Parameters.AddWithValue("@typ", scoreTypes[n]);
                     cmd.Parameters.AddWithValue("@n", 0);
                     cmd.ExecuteNonQuery();
                 }
@@ -726,7 +726,6 @@ namespace DartFormulaAI
 
                     using (var reader = cmd.ExecuteReader())
                     {
-                        List<string> aname = new List<string>();
                         while (reader.Read())
                         {
                             string name = reader.GetString(0);
@@ -761,7 +760,6 @@ namespace DartFormulaAI
 
                     using (var reader = cmd.ExecuteReader())
                     {
-                        List<string> aname = new List<string>();
                         while (reader.Read())
                         {
                             // A row with a NULL column makes a Get call throw. The catch skips
@@ -867,7 +865,6 @@ namespace DartFormulaAI
 
                     using (var reader = cmd.ExecuteReader())
                     {
-                        List<string> aname = new List<string>();
                         while (reader.Read())
                         {
                             // Rows with NULL name or Throws are skipped rather than failing the
