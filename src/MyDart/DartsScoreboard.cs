@@ -87,14 +87,14 @@ namespace MyDart
             base.Dispose(disposing);
         }
 
-        private void PlayerColorManager_PlayerColorChanged(string arg1, Color arg2)
+        private void PlayerColorManager_PlayerColorChanged(string key, Color color)
         {
             // No data to update or chart not initialized
             if (players == null || players.Count == 0)
                 return;
 
             // Only update if the changed player belongs to this chart
-            if (!players.Any(p => p.Name == arg1))
+            if (!players.Any(p => p.Name == key))
                 return;
 
             // Safe to call UpdateChart after changing color
