@@ -26,8 +26,8 @@ public class InputDialog : Form
         Controls.Add(lbl);
 
         textBox = new TextBox() { Left = 10, Top = 35, Width = 360, Text = defaultValue };
-        textBox.TextChanged += TextBox_TextChanged1;
-        textBox.KeyDown += TextBox_KeyDown1;
+        textBox.TextChanged += TextBox_TextChanged;
+        textBox.KeyDown += TextBox_KeyDown;
         Controls.Add(textBox);
 
         btnOk = new Button()
@@ -59,7 +59,7 @@ public class InputDialog : Form
         CancelButton = btnCancel;
     }
 
-    private void TextBox_KeyDown1(object sender, KeyEventArgs e)
+    private void TextBox_KeyDown(object sender, KeyEventArgs e)
     {
         // Guarded by the same enabled state so Enter cannot close the dialog with blank text.
         if (e.KeyCode == Keys.Enter && btnOk.Enabled)
@@ -69,7 +69,7 @@ public class InputDialog : Form
         }
     }
 
-    private void TextBox_TextChanged1(object sender, System.EventArgs e)
+    private void TextBox_TextChanged(object sender, System.EventArgs e)
     {
         btnOk.Enabled = !string.IsNullOrWhiteSpace(textBox.Text);
     }
